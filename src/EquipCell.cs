@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Component with no members; any behaviour comes from its scene setup.
+/// </summary>
+public class EquipCell : MonoBehaviour {
+	
+}
