@@ -209,7 +209,7 @@ public class AccessoryExplain : MonoBehaviour {
 
         // Sell and repair appear only in the normal taking state and only for unequipped items;
         // this overrides the block above.
-        if(AccessoryMergeControl.current.process == AccessoryMergeControl.MergeProcess.taking)
+        if(AccessoryMergeControl.current.process == AccessoryMergeControl.MergeProcess.no)
         {
             if(!accessoryData.equiped)
             {
@@ -299,7 +299,7 @@ public class AccessoryExplain : MonoBehaviour {
         }
 
         //시간석 추가.
-        if ( AccessoryMergeControl.current.process ==  AccessoryMergeControl.MergeProcess.taking && !accessoryData.equiped)
+        if ( AccessoryMergeControl.current.process ==  AccessoryMergeControl.MergeProcess.no && !accessoryData.equiped)
         {
             // Time stone refund by grade: 5, 25, 100, 700, 3000 for grades 1 to 5, and 10 for any
             // other level.

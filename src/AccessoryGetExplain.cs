@@ -135,9 +135,8 @@ public class AccessoryGetExplain : MonoBehaviour {
         }
 
         int checkCost = BasicAmount * (getCount + 1);
-        // Strictly greater: with 300 stones and a unit cost of 100, the count stops at 2 because 3
-        // boxes would need more than 300.
-        if(originTotalAmount > checkCost )
+        // As OKBtnClicked accepts: with 300 stones and a unit cost of 100, the count reaches 3.
+        if(originTotalAmount >= checkCost )
         {
             if(getCount < maxVal)
             {

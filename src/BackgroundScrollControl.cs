@@ -176,10 +176,8 @@ public class BackgroundScrollControl : MonoBehaviour
         }
         else
         {
-            // Enable happens before ChangeWall, so it picks random sprites from the previous
-            // theme's set. These are then overwritten by the new set.
-            WallScroll.SetEnable(true);
             WallScroll.ChangeWall(theme.Walls, lightColor);
+            WallScroll.SetEnable(true);
         }
         if (theme.noFence)
         {
@@ -187,8 +185,8 @@ public class BackgroundScrollControl : MonoBehaviour
         }
         else
         {
-            FenceScroll.SetEnable(true);
             FenceScroll.ChangeWall(theme.Fences, lightColor);
+            FenceScroll.SetEnable(true);
         }
         LandScroll.ChangeWall(theme.LandScape, lightColor);
         for (int i = 0; i < FloorSprites.Length; i++)

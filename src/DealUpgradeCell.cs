@@ -156,7 +156,7 @@ public class DealUpgradeCell : MonoBehaviour {
                 isenoguh = false;
             } else {
                 isenoguh = true;
-                ItemData.Instance.addItem( amount, type.ToString() );
+                ItemData.Instance.addItem( -amount, type.ToString() );
             }
         }
 

@@ -174,7 +174,7 @@ public class EquipUpgradeCell : MonoBehaviour
     }
 
     /// <summary>
-    /// The deal skill uses the current level as the table key. Level 1 reads row 0.
+    /// The deal skill reads the cost row of its current level. Level 0 reads row 0.
     /// </summary>
     void setDeal()
     {
@@ -191,12 +191,12 @@ public class EquipUpgradeCell : MonoBehaviour
         EffectLabel.text = UpEffect;
 
         int upEffect = (int)(UpgradeData.DealRate * 100);
-        string upLabel = string.Format(UpgradeText.GetUpgradeText(UpgradeText.UpgradeTextSort.LvUp) + "\n" + UpgradeText.GetUpgradeText(UpgradeText.UpgradeTextSort.DealEffect), nowEffect.ToString());
+        string upLabel = string.Format(UpgradeText.GetUpgradeText(UpgradeText.UpgradeTextSort.LvUp) + "\n" + UpgradeText.GetUpgradeText(UpgradeText.UpgradeTextSort.DealEffect), upEffect.ToString());
         UpgradeBtnLabel.text = upLabel;
         if (currentDealLv < maxDealLv)
         {
             UpgradeBtnImg.gameObject.SetActive(true);
-            int level = currentDealLv;
+            int level = currentDealLv + 1;
             int listIndex = level - 1;
             JSONNode jsonData = CSVParser.DealUpgradeData;
             if (jsonData is JSONArray)

@@ -38,7 +38,7 @@ public class FairyPanelControl : MonoBehaviour {
 				
 			bool shownBefore=PlayerPrefsX.GetBool(taxKey);
 
-			if(!shownBefore&&LocalizedString.currentLanguage==LocalizedString.SelectedLanguage.Korean
+			if(!shownBefore&&LocalizedString.currentLanguage==LocalizedString.Language.Korean
 				   &&GameControl.Instance.CurrentVersion<1.62f){
 							PopUpControl.Show(string.Empty, LocalizedString.val(LocalizedString.TextKey.TaxNotificate), LocalizedString.val(LocalizedString.TextKey.OK),
 							()=>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnitySample;
 using DG.Tweening;
 
 /// <summary>

@@ -836,8 +836,7 @@ public class ItemData : MonoBehaviour
     {
         get
         {
-            // Derived from fairy stones, not from the TimeStone item count.
-            return CurrentFairyStone * 10;
+            return Instance.getOwnedItemCount(ItemSort.TimeStone.ToString());
         }
 
        

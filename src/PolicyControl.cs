@@ -22,7 +22,7 @@ public class PolicyControl : MonoBehaviour {
 		public void policy(bool ok)
 		{
 				GameData.policyok=ok;
-				if(GameData.privacyok)
+				if(ok&&GameData.privacyok)
 				{
 						closeBtn();
 				}
@@ -31,7 +31,7 @@ public class PolicyControl : MonoBehaviour {
 		public void privacy(bool ok)
 		{
 				GameData.privacyok=ok;
-				if(GameData.policyok)
+				if(ok&&GameData.policyok)
 				{
 						closeBtn();
 				}

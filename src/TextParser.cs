@@ -218,7 +218,7 @@ public class TextParser : MonoBehaviour {
         return str;
     }
     //문자열 연결
-    public static string AppendString(string[] strs)
+    public static string AppendString(params string[] strs)
     {
         StringBuilder temp = new StringBuilder();
 

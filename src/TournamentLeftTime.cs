@@ -183,9 +183,8 @@ public class TournamentLeftTime : MonoBehaviour {
 
 	public void TournamentStartNowBtnClicked(){
 		int fairyStoneAmount = ItemData.CurrentFairyStone;
-		// The balance must be strictly greater than the price. A balance equal to the price is
-		// refused.
-		if (FairyStoneAmount < fairyStoneAmount) {
+		// A balance equal to the price pays, as elsewhere in the game.
+		if (FairyStoneAmount <= fairyStoneAmount) {
 			string str = LocalizedString.val (LocalizedString.TextKey.UseFairyStone);
 			PopUpControl.Show(string.Empty,string.Format(str,FairyStoneAmount),LocalizedString.val(LocalizedString.TextKey.No),LocalizedString.val(LocalizedString.TextKey.Yes),null,()=>{
 				ItemData.ReduceFairyStone (FairyStoneAmount);
@@ -200,8 +199,8 @@ public class TournamentLeftTime : MonoBehaviour {
 
 	public void TournamentStartTimeStoneNowBtnClicked(){
 		int timeStoneAmount = ItemData.TimeStoneAmount;
-		// Same strict comparison as the fairy stone skip. This path asks for no confirmation.
-		if (TimeStoneAmount < timeStoneAmount) {
+		// Same comparison as the fairy stone skip. This path asks for no confirmation.
+		if (TimeStoneAmount <= timeStoneAmount) {
 			ItemData.ReduceTimeStone (TimeStoneAmount);
 			int useCount = TournamentData.TodayTimeStoneUseCount;
 			TournamentData.TodayTimeStoneUseCount = useCount + 1;

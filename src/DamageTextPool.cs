@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Pool of the damage numbers that rise over the enemy for a moment after each hit.
+/// </summary>
+public class DamageTextPool : MonoBehaviour
+{
+    public static DamageTextPool current;
+
+    public GameObject DamageTextPrefab;
+    public Color NomalColor = Color.white;
+    public Color CriticalColor = new Color(1f, 0.3f, 0.2f);
+    public Color BlessColor = new Color(1f, 0.9f, 0.2f);
+
+    private List<GameObject> texts = new List<GameObject>();
+
+    void Awake()
+    {
+        current = this;
+    }
+
+    public void ShowDamageText(long damage, bool isCritical, bool isBless, Transform at)
+    {
+        GameObject obj = texts.Find(o => !o.activeInHierarchy);
+        if (obj == null)
+        {
+            obj = Instantiate(DamageTextPrefab) as GameObject;
+            obj.transform.SetParent(transform);
+            texts.Add(obj);
+        }
+        Text label = obj.GetComponent<Text>();
+        label.text = string.Format("{0:#,##0}", damage);
+        label.color = isCritical ? CriticalColor : (isBless ? BlessColor : NomalColor);
+        obj.transform.position = at.position;
+        obj.transform.localScale = isCritical ? new Vector3(1.5f, 1.5f, 1f) : Vector3.one;
+        obj.SetActive(true);
+        iTween.MoveTo(obj, iTween.Hash("y", at.position.y + 1f, "time", 0.8f, "easetype", iTween.EaseType.easeOutQuad));
+        StartCoroutine(Deactive(obj));
+    }
+
+    IEnumerator Deactive(GameObject obj)
+    {
+        yield return new WaitForSeconds(0.8f);
+        obj.SetActive(false);
+    }
+}

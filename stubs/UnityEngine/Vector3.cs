@@ -1,0 +1,87 @@
+// Stand-in for the Unity engine: UnityEngine.Vector3.
+using System;
+
+namespace UnityEngine
+{
+    public struct Vector3 : IEquatable<Vector3>
+    {
+        public float x, y, z;
+
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+        public static Vector3 zero => new Vector3(0f, 0f, 0f);
+        public static Vector3 one => new Vector3(1f, 1f, 1f);
+        public static Vector3 right => new Vector3(1f, 0f, 0f);
+        public static Vector3 left => new Vector3(-1f, 0f, 0f);
+        public static Vector3 up => new Vector3(0f, 1f, 0f);
+        public static Vector3 down => new Vector3(0f, -1f, 0f);
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
+        public static Vector3 back => new Vector3(0f, 0f, -1f);
+
+        public float this[int i]
+        {
+            get { return i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
+            set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
+        }
+
+        public float sqrMagnitude => x * x + y * y + z * z;
+        public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+        public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+        public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
+        public void Normalize() { this = normalized; }
+
+        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 d = target - current;
+            float dist = d.magnitude;
+            if (dist <= maxDistanceDelta || dist == 0f) return target;
+            return current + d / dist * maxDistanceDelta;
+        }
+
+        // Spherical interpolation: the direction turns by angle, the length goes linearly, as Unity's.
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float ma = a.magnitude, mb = b.magnitude;
+            if (ma < 1e-6f || mb < 1e-6f) return LerpUnclamped(a, b, t);
+            Vector3 na = a / ma, nb = b / mb;
+            float dot = Mathf.Clamp(Dot(na, nb), -1f, 1f);
+            float angle = (float)Math.Acos(dot);
+            Vector3 dir;
+            if (angle < 1e-5f) dir = na;
+            else
+            {
+                Vector3 axis = nb - na * dot;
+                if (axis.sqrMagnitude < 1e-10f)
+                {   // opposite directions: turn about any perpendicular axis
+                    axis = Cross(na, Math.Abs(na.x) < 0.9f ? right : up);
+                }
+                axis = axis.normalized;
+                dir = na * (float)Math.Cos(angle * t) + axis * (float)Math.Sin(angle * t);
+            }
+            return dir * (ma + (mb - ma) * t);
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944e-11f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+        public bool Equals(Vector3 o) => x == o.x && y == o.y && z == o.z;
+        public override bool Equals(object o) => o is Vector3 v && Equals(v);
+        public override int GetHashCode() => HashCode.Combine(x, y, z);
+        public override string ToString() => string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game through the host's scenes, with the data folder and PlayerPrefs in a temp folder
+/// and the server stand-in started in-process on a free loopback port.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly List<string> Log = new List<string>();
+	protected GameHost Host;
+
+	protected GameTest()
+	{
+		Directory.CreateDirectory(DataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+	}
+
+	/// <summary>Starts the game (scene Logo, then MainView after a few seconds).</summary>
+	protected void Start(float seconds = 8f)
+	{
+		Log.Clear();
+		Host = new GameHost(line => Log.Add(line));
+		Host.Wait(seconds);
+	}
+
+	protected void Run(params string[] commands)
+	{
+		foreach (string c in commands)
+			Host.Run(c);
+	}
+
+	protected bool Logged(string text)
+	{
+		return Log.Any(l => l.Contains(text));
+	}
+
+	public virtual void Dispose()
+	{
+		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+	}
+}
