@@ -104,6 +104,10 @@ public class GameHost
 		if (m == null)
 			throw new ArgumentException("no method " + target);
 		object[] args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+		// An input field holds the typed text when it calls its handler.
+		if (args.Length == 1 && args[0] is string typed)
+			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(InputField)))
+				((InputField)f.GetValue(c)).text = typed;
 		m.Invoke(c, args);
 	}
 

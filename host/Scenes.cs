@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
 	// Components that are not in MainView: other scenes, and prefabs that the scripts clone.
-	static readonly string[] NotInMainView = { "Logo", "ReloadMainView" };
+	static readonly string[] NotInMainView = { "Logo", "ReloadMainView", "GageControl", "MoveControl", "HeroHitControl", "EnemyAttackControl" };
 	static readonly string[] PrefabTypes = { "AccessoryListViewCell", "RankCell" };
 
 	// Created first, so they wake first: the data that the others read in Awake.
@@ -48,7 +48,7 @@ public static class Scenes
 	// Where the world objects stand; the hero walks right to the "Target" point before the enemy.
 	static readonly Dictionary<string, Vector3> Positions = new Dictionary<string, Vector3>
 	{
-		["HeroControl"] = new Vector3(-3f, 0f, 0f), ["EnemyControl"] = new Vector3(3f, 0f, 0f),
+		["HeroControl"] = new Vector3(-3f, 0f, 0f), ["EnemyControl"] = new Vector3(4f, 0f, 0f),
 		["SlaveControl"] = new Vector3(-5f, 0f, 0f),
 	};
 
@@ -64,7 +64,22 @@ public static class Scenes
 	// Prefab GameObject fields: "Type.field" -> the components of the template.
 	static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
 	{
+		["ItemThrowPool.ItemThrowPrefab"] = new[] { "ItemThrow", "tag:Item" },
+		["DamageTextPool.DamageTextPrefab"] = new[] { "Text" },
+		["PowerUpPool.PowerUpPrefab"] = new[] { "PowerUpControl" },
+		["CoinPool.CoinPrefab"] = new[] { "CoinEffect" },
 	};
+
+	// Transform fields that are fixed points of the world, not children: "Type.field" -> position.
+	static readonly Dictionary<string, Vector3> Points = new Dictionary<string, Vector3>
+	{
+		["StageControl.EnemySpawnPoint"] = new Vector3(4f, 0f, 0f), ["SlaveControl.SlaveSide"] = new Vector3(1f, 0f, 0f),
+		["EnemyControl.DropPoint"] = new Vector3(2f, 0f, 0f),
+	};
+
+	// Placeholder GameObjects that the scene keeps hidden until the scripts show them.
+	static readonly string[] Hidden = { "StageControl.TournamentUI", "NewsControl.Notification", "StageControl.Logo",
+		"StageControl.LogoEffect" };
 
 	// Plain values set in the scene: "Type.field" -> value.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object>
@@ -131,7 +146,7 @@ public static class Scenes
 		}
 		var target = new GameObject("Target") { tag = "Target" };
 		target.transform.SetParent(scene.First(c => c.GetType().Name == "EnemyControl").transform, false);
-		target.transform.localPosition = new Vector3(-1.5f, 0f, 0f);
+		target.transform.localPosition = new Vector3(-1f, 0f, 0f);
 		foreach (Component c in scene.ToArray())
 			Wire(c);
 		foreach (var pair in Repeated)
@@ -205,7 +220,13 @@ public static class Scenes
 		if (type == typeof(Sprite))
 			return new Sprite();
 		if (type == typeof(GameObject))
-			return Prefabs.TryGetValue(key, out string[] parts) ? Template(key, parts) : Child(owner, name);
+		{
+			if (Prefabs.TryGetValue(key, out string[] parts))
+				return Template(key, parts);
+			GameObject placeholder = Child(owner, name);
+			placeholder.SetActive(!Hidden.Contains(key));
+			return placeholder;
+		}
 		if (type.Assembly == owner.GetType().Assembly)
 		{
 			if (PrefabTypes.Contains(type.Name))
@@ -214,6 +235,8 @@ public static class Scenes
 			if (found != null)
 				return found;
 		}
+		if (type == typeof(Transform) && Points.TryGetValue(key, out Vector3 point))
+			return new GameObject(name) { transform = { position = point } }.transform;
 		if (type == typeof(Transform))
 			return Child(owner, name).transform;
 		if (type == typeof(RectTransform))

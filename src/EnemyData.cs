@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class EnemyData
 {
+    const int HitsToKill = 10;
+
     static EnemyData _instance;
     public static EnemyData Instance
     {
@@ -19,15 +21,15 @@ public class EnemyData
     }
 
     /// <summary>
-    /// A fresh pack each call. HP rises by EnemyHpIncreaseRate of the base per stage (stage 3:
-    /// 1000 * (1 + 2 * 1.5) = 4000), the drops by EnemyIncreaseItemCountRate per stage; a boss has
-    /// EnemyBossHp times the HP and BossItemRate times the drops.
+    /// A fresh pack each call. The HP takes HitsToKill swings of a hero whose attack level equals
+    /// the stage (stage 3: 21 * 10 = 210), the drops rise by EnemyIncreaseItemCountRate per stage;
+    /// a boss has EnemyBossHp times the HP and BossItemRate times the drops.
     /// </summary>
     public EnemyPack getCurrentEnemyPack(int stage)
     {
         EnemyPack pack = new EnemyPack();
         pack.isBoss = stage % 10 == 0;
-        pack.HP = (long)(UpgradeData.EnemyBasicHp * (1 + (stage - 1) * UpgradeData.EnemyHpIncreaseRate));
+        pack.HP = UpgradeData.HeroAttackPoint(stage) * HitsToKill;
         pack.AttackPoint = UpgradeData.EnemyAttackPoint(stage);
         int count = UpgradeData.EnemyMinItemCount + (int)(stage * UpgradeData.EnemyIncreaseItemCountRate);
         if (pack.isBoss)
