@@ -18,9 +18,16 @@ public static class Scenes
 	// Components that are not in MainView: other scenes, and prefabs that the scripts clone.
 	static readonly string[] NotInMainView = { "Logo", "ReloadMainView", "GageControl", "MoveControl", "HeroHitControl", "EnemyAttackControl" };
 	static readonly string[] PrefabTypes = { "AccessoryListViewCell", "RankCell" };
+	// Label components: each field that holds one gets its own.
+	static readonly string[] PerField = { "ShadowText" };
+	// Fields that hold the same object as another field: "Type.field" -> "Type.field".
+	static readonly Dictionary<string, string> Same = new Dictionary<string, string>
+	{
+		["TournamentControl.TournamentUI"] = "StageControl.TournamentUI",
+	};
 
 	// Created first, so they wake first: the data that the others read in Awake.
-	static readonly string[] WakeFirst = { "SaveData", "SecureData", "ItemData", "GameControl", "IAPControl", "VungleController", "HeroControl" };
+	static readonly string[] WakeFirst = { "SaveData", "SecureData", "SecureControl", "ItemData", "GameControl", "IAPControl", "VungleController", "HeroControl" };
 
 	// Repeated children: type -> (owner field that holds them, count).
 	static readonly Dictionary<string, (string owner, int count)> Repeated = new Dictionary<string, (string, int)>
@@ -29,6 +36,10 @@ public static class Scenes
 		["ManagerCostumeCell"] = ("ManagerCostumeScrollView.CellContainer", 14),
 		["HeroTypeCell"] = ("EquipScrollView", 8),
 		["BackgroundTheme"] = ("BackgroundScrollControl.ThemeObject", 100),
+		["AccessoryGetBtn"] = ("AccessoryManager.AccessoryView", 4), ["ACSwapToggle"] = ("ACSwapToggleControl", 3),
+		["Ac_ToggleItem"] = ("Ac_ToggleControl", 3), ["AccessoryEquipBtn"] = ("AccessoryEquipControl", 4),
+		["ManagerCostumeUnit"] = ("ManagerCostumeControl", 14), ["AccessoryMergeCell"] = ("AccessoryMergeControl.cellsPanel", 2),
+		["AcRepairCell"] = ("AcRepairControl.RepairExplainObject", 5),
 	};
 
 	// Engine components that a scene component finds on its own GameObject.
@@ -56,7 +67,7 @@ public static class Scenes
 	static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
 	{
 		["AcSprites"] = 50, ["ItemImages"] = 19, ["ItemPopUpImages"] = 19, ["PetImages"] = 10,
-		["IconImages"] = 10, ["Effects"] = 5, ["AccessoryEquipControl.btns"] = 4, ["AccessoryMergeControl.cells"] = 2,
+		["IconImages"] = 10, ["Effects"] = 5,
 		["ACSetNameImgs"] = 3, ["PowerUpControl.sprites"] = 4,
 	};
 	const int DefaultSize = 10;
@@ -79,14 +90,29 @@ public static class Scenes
 
 	// Placeholder GameObjects that the scene keeps hidden until the scripts show them.
 	static readonly string[] Hidden = { "StageControl.TournamentUI", "NewsControl.Notification", "StageControl.Logo",
-		"StageControl.LogoEffect" };
+		"StageControl.LogoEffect", "TimeTravel.TimeTravelUI", "TimeTravel.Cover", "PurchaseEvent.EventView" };
 
 	// Plain values set in the scene: "Type.field" -> value.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object>
 	{
+		["AccessoryControl.AcColorType"] = new[] { Color.white, Color.red, Color.blue },
+		["AccessoryExplain.GradeTextColor"] = new[] { Color.white, Color.green, Color.blue, Color.red, Color.yellow },
+		["AcRepairControl.GradeTextColor"] = new[] { Color.white, Color.green, Color.blue, Color.red, Color.yellow },
+	};
+
+	// Values of repeated components, one per copy: "Type.field" -> values in creation order.
+	static readonly Dictionary<string, object[]> Each = new Dictionary<string, object[]>
+	{
+		["AccessoryGetBtn.sort"] = new object[] { AccessoryGetBtn.BtnSort.LowFairyStone, AccessoryGetBtn.BtnSort.LowTimeStone,
+			AccessoryGetBtn.BtnSort.HighFairyStone, AccessoryGetBtn.BtnSort.HighTimeStone },
+		["ACSwapToggle.AcSwapType"] = new object[] { 0, 1, 2 },
+		["ManagerCostumeUnit.costume"] = Enum.GetValues(typeof(ManagerCostumeData.ManagerCostume)).Cast<object>().ToArray(),
+		["Ac_ToggleItem.sort"] = new object[] { Ac_ToggleItem.ToggleSort.showHero, Ac_ToggleItem.ToggleSort.getAccessory,
+			Ac_ToggleItem.ToggleSort.mergeAccessory },
 	};
 
 	static readonly List<Component> scene = new List<Component>();
+	static readonly Dictionary<string, object> made = new Dictionary<string, object>();
 	static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
 	static GameObject prefabRoot;
 
@@ -105,6 +131,7 @@ public static class Scenes
 	{
 		scene.Clear();
 		templates.Clear();
+		made.Clear();
 		prefabRoot = new GameObject("Prefabs");
 		prefabRoot.SetActive(false);
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
@@ -126,7 +153,7 @@ public static class Scenes
 		Begin();
 		var types = typeof(SaveData).Assembly.GetTypes()
 			.Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsGenericType
-				&& !NotInMainView.Contains(t.Name) && !PrefabTypes.Contains(t.Name))
+				&& !NotInMainView.Contains(t.Name) && !PrefabTypes.Contains(t.Name) && !PerField.Contains(t.Name))
 			.OrderBy(t => Array.IndexOf(WakeFirst, t.Name) is int i && i >= 0 ? i : WakeFirst.Length)
 			.ThenBy(t => t.Name, StringComparer.Ordinal);
 		foreach (Type t in types)
@@ -180,6 +207,11 @@ public static class Scenes
 				f.SetValue(c, value);
 				continue;
 			}
+			if (Each.TryGetValue(key, out object[] each))
+			{
+				f.SetValue(c, each[scene.Where(s => s.GetType() == c.GetType()).ToList().IndexOf(c)]);
+				continue;
+			}
 			Type ft = f.FieldType;
 			Type element = ft.IsArray ? ft.GetElementType()
 				: ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
@@ -217,6 +249,17 @@ public static class Scenes
 	/// <summary>The value of one field: a scene component, a template or a new placeholder.</summary>
 	static object Make(Component owner, Type type, string name, string key)
 	{
+		key = Same.TryGetValue(key, out string same) ? same : key;
+		if (made.TryGetValue(key, out object shared))
+			return shared;
+		object value = MakeNew(owner, type, name, key);
+		if (Same.ContainsValue(key))
+			made[key] = value;
+		return value;
+	}
+
+	static object MakeNew(Component owner, Type type, string name, string key)
+	{
 		if (type == typeof(Sprite))
 			return new Sprite();
 		if (type == typeof(GameObject))
@@ -232,27 +275,32 @@ public static class Scenes
 			if (PrefabTypes.Contains(type.Name))
 				return Template(type.Name, new[] { type.Name }).GetComponent(type);
 			Component found = scene.FirstOrDefault(s => type.IsInstanceOfType(s));
-			if (found != null)
+			if (found != null && !PerField.Contains(type.Name))
 				return found;
 		}
 		if (type == typeof(Transform) && Points.TryGetValue(key, out Vector3 point))
 			return new GameObject(name) { transform = { position = point } }.transform;
 		if (type == typeof(Transform))
-			return Child(owner, name).transform;
+		{
+			GameObject placeholder = Child(owner, name);
+			placeholder.SetActive(!Hidden.Contains(key));
+			return placeholder.transform;
+		}
 		if (type == typeof(RectTransform))
-			return Child(owner, name).GetComponent<RectTransform>() ?? Child(owner, name).AddComponent<RectTransform>();
+			return Child(owner, name).GetComponent<RectTransform>();
 		Type concrete = type == typeof(Renderer) ? typeof(SpriteRenderer)
 			: type == typeof(Collider2D) ? typeof(BoxCollider2D)
 			: type == typeof(Graphic) ? typeof(Image) : type;
 		if (concrete.IsAbstract)
 			return null;
-		Component made = Child(owner, name).AddComponent(concrete);
+		Component component = Child(owner, name).AddComponent(concrete);
 		if (concrete.Assembly == owner.GetType().Assembly)
 		{
-			scene.Add(made);
-			Wire(made);
+			if (!PerField.Contains(concrete.Name))
+				scene.Add(component);
+			Wire(component);
 		}
-		return made;
+		return component;
 	}
 
 	static GameObject Child(Component owner, string name)
