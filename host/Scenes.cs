@@ -16,10 +16,11 @@ using UnityEngine.UI;
 public static class Scenes
 {
 	// Components that are not in MainView: other scenes, and prefabs that the scripts clone.
-	static readonly string[] NotInMainView = { "Logo", "ReloadMainView", "GageControl", "MoveControl", "HeroHitControl", "EnemyAttackControl" };
+	static readonly string[] NotInMainView = { "Logo", "ReloadMainView", "GageControl", "MoveControl", "HeroHitControl", "EnemyAttackControl",
+		"ItemThrow", "CoinEffect", "PowerUpControl" };
 	static readonly string[] PrefabTypes = { "AccessoryListViewCell", "RankCell" };
 	// Label components: each field that holds one gets its own.
-	static readonly string[] PerField = { "ShadowText" };
+	static readonly string[] PerField = { "ShadowText", "BackgroundScroll" };
 	// Fields that hold the same object as another field: "Type.field" -> "Type.field".
 	static readonly Dictionary<string, string> Same = new Dictionary<string, string>
 	{
@@ -39,7 +40,7 @@ public static class Scenes
 		["AccessoryGetBtn"] = ("AccessoryManager.AccessoryView", 4), ["ACSwapToggle"] = ("ACSwapToggleControl", 3),
 		["Ac_ToggleItem"] = ("Ac_ToggleControl", 3), ["AccessoryEquipBtn"] = ("AccessoryEquipControl", 4),
 		["ManagerCostumeUnit"] = ("ManagerCostumeControl", 14), ["AccessoryMergeCell"] = ("AccessoryMergeControl.cellsPanel", 2),
-		["AcRepairCell"] = ("AcRepairControl.RepairExplainObject", 5),
+		["AcRepairCell"] = ("AcRepairControl.RepairExplainObject", 5), ["EquipUpgradeCell"] = ("EquipPanelControl", 2),
 	};
 
 	// Engine components that a scene component finds on its own GameObject.
@@ -59,8 +60,8 @@ public static class Scenes
 	// Where the world objects stand; the hero walks right to the "Target" point before the enemy.
 	static readonly Dictionary<string, Vector3> Positions = new Dictionary<string, Vector3>
 	{
-		["HeroControl"] = new Vector3(-3f, 0f, 0f), ["EnemyControl"] = new Vector3(4f, 0f, 0f),
-		["SlaveControl"] = new Vector3(-5f, 0f, 0f),
+		["HeroControl"] = new Vector3(-3f, 0f, 0f), ["EnemyControl"] = new Vector3(3f, 0f, 0f),
+		["SlaveControl"] = new Vector3(0f, -1f, 0f), ["FariyEffectControl"] = new Vector3(0.5f, -0.5f, 0f),
 	};
 
 	// Array sizes by "Type.field" or by field name; arrays of scene components hold all of them.
@@ -72,10 +73,10 @@ public static class Scenes
 	};
 	const int DefaultSize = 10;
 
-	// Prefab GameObject fields: "Type.field" -> the components of the template.
+	// Prefab GameObject fields: "Type.field" -> the components of the template ("tag:X" its tag, "scale:x" its size).
 	static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
 	{
-		["ItemThrowPool.ItemThrowPrefab"] = new[] { "ItemThrow", "tag:Item" },
+		["ItemThrowPool.ItemThrowPrefab"] = new[] { "ItemThrow", "tag:Item", "scale:0.3" },
 		["DamageTextPool.DamageTextPrefab"] = new[] { "Text" },
 		["PowerUpPool.PowerUpPrefab"] = new[] { "PowerUpControl" },
 		["CoinPool.CoinPrefab"] = new[] { "CoinEffect" },
@@ -84,13 +85,14 @@ public static class Scenes
 	// Transform fields that are fixed points of the world, not children: "Type.field" -> position.
 	static readonly Dictionary<string, Vector3> Points = new Dictionary<string, Vector3>
 	{
-		["StageControl.EnemySpawnPoint"] = new Vector3(4f, 0f, 0f), ["SlaveControl.SlaveSide"] = new Vector3(1f, 0f, 0f),
-		["EnemyControl.DropPoint"] = new Vector3(2f, 0f, 0f),
+		["StageControl.EnemySpawnPoint"] = new Vector3(3f, 0f, 0f), ["SlaveControl.SlaveSide"] = new Vector3(0f, -1f, 0f),
+		["EnemyControl.DropPoint"] = new Vector3(0.6f, -1f, 0f),
 	};
 
 	// Placeholder GameObjects that the scene keeps hidden until the scripts show them.
 	static readonly string[] Hidden = { "StageControl.TournamentUI", "NewsControl.Notification", "StageControl.Logo",
-		"StageControl.LogoEffect", "TimeTravel.TimeTravelUI", "TimeTravel.Cover", "PurchaseEvent.EventView" };
+		"StageControl.LogoEffect", "TimeTravel.TimeTravelUI", "TimeTravel.Cover", "PurchaseEvent.EventView",
+		"StageControl.BossTypoEffect", "StageControl.EndingCredit" };
 
 	// Plain values set in the scene: "Type.field" -> value.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object>
@@ -109,6 +111,7 @@ public static class Scenes
 		["ManagerCostumeUnit.costume"] = Enum.GetValues(typeof(ManagerCostumeData.ManagerCostume)).Cast<object>().ToArray(),
 		["Ac_ToggleItem.sort"] = new object[] { Ac_ToggleItem.ToggleSort.showHero, Ac_ToggleItem.ToggleSort.getAccessory,
 			Ac_ToggleItem.ToggleSort.mergeAccessory },
+		["EquipUpgradeCell.upgradeType"] = new object[] { EquipUpgradeCell.UpTypeWithItem.equip, EquipUpgradeCell.UpTypeWithItem.deal },
 	};
 
 	static readonly List<Component> scene = new List<Component>();
@@ -238,6 +241,10 @@ public static class Scenes
 			}
 			else if (IsWired(ft) && f.GetValue(c) == null)
 				f.SetValue(c, Make(c, ft, f.Name, key));
+			// Like Unity's serializer: a field of a [Serializable] class of the game holds a default instance.
+			else if (ft.IsClass && ft.IsSerializable && ft.Assembly == c.GetType().Assembly && !typeof(Delegate).IsAssignableFrom(ft)
+				&& f.GetValue(c) == null)
+				f.SetValue(c, Activator.CreateInstance(ft));
 		}
 	}
 
@@ -323,6 +330,11 @@ public static class Scenes
 			if (part.StartsWith("tag:"))
 			{
 				t.tag = part.Substring(4);
+				continue;
+			}
+			if (part.StartsWith("scale:"))
+			{
+				t.transform.localScale = Vector3.one * float.Parse(part.Substring(6), System.Globalization.CultureInfo.InvariantCulture);
 				continue;
 			}
 			Type type = GameType(part) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + part)

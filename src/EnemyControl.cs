@@ -25,7 +25,7 @@ public class EnemyControl : EnemyAttackControl
 
     // The drops land within DropRange of DropPoint, which must lie within the helper's reach.
     public Transform DropPoint;
-    public float DropRange = 1f;
+    public float DropRange = 0.5f;
 
     private EnemyPack pack;
     private int dropCount;
@@ -112,6 +112,12 @@ public class EnemyControl : EnemyAttackControl
             Vector3 end = center + new Vector3(Random.Range(-DropRange, DropRange), Random.Range(-DropRange, DropRange) * 0.5f, 0f);
             ItemThrowPool.ThrowItem(sort, transform.position, end);
             ThrowItemCount++;
+        }
+
+        // A boss of a fairy stage (every tenth but not every hundredth) leaves the fairy for the helper.
+        if (isBoss && GameData.CurrentStage % 100 != 0 && !TournamentData.NowTournament)
+        {
+            FariyEffectControl.FairyShow();
         }
 
         if (TournamentData.NowTournament)

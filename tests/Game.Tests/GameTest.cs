@@ -14,12 +14,14 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	protected readonly List<string> Log = new List<string>();
+	protected readonly GameServerHost Server = GameServerHost.Start();
 	protected GameHost Host;
 
 	protected GameTest()
 	{
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
 	}
 
 	/// <summary>Starts the game (scene Logo, then MainView after a few seconds).</summary>
@@ -43,6 +45,7 @@ public abstract class GameTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		Server.Dispose();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}
 }
