@@ -25,6 +25,7 @@ public static class Scenes
 	static readonly Dictionary<string, string> Same = new Dictionary<string, string>
 	{
 		["TournamentControl.TournamentUI"] = "StageControl.TournamentUI",
+		["StageControl.StageChangeBackground"] = "BackgroundScrollControl.StageImageChangeData",
 	};
 
 	// Created first, so they wake first: the data that the others read in Awake.
@@ -40,7 +41,9 @@ public static class Scenes
 		["AccessoryGetBtn"] = ("AccessoryManager.AccessoryView", 4), ["ACSwapToggle"] = ("ACSwapToggleControl", 3),
 		["Ac_ToggleItem"] = ("Ac_ToggleControl", 3), ["AccessoryEquipBtn"] = ("AccessoryEquipControl", 4),
 		["ManagerCostumeUnit"] = ("ManagerCostumeControl", 14), ["AccessoryMergeCell"] = ("AccessoryMergeControl.cellsPanel", 2),
-		["AcRepairCell"] = ("AcRepairControl.RepairExplainObject", 5), ["EquipUpgradeCell"] = ("EquipPanelControl", 2),
+		["AcRepairCell"] = ("AcRepairControl.RepairExplainObject", 5),
+		["TournamentToggleItem"] = ("TournamentControl", 3), ["EquipUpgradeCell"] = ("EquipPanelControl", 2),
+		["BerserkBtn"] = ("StageControl", 3), ["TournamentQuestCell"] = ("TournamentQuestControl", 3),
 	};
 
 	// Engine components that a scene component finds on its own GameObject.
@@ -69,7 +72,7 @@ public static class Scenes
 	{
 		["AcSprites"] = 50, ["ItemImages"] = 19, ["ItemPopUpImages"] = 19, ["PetImages"] = 10,
 		["IconImages"] = 10, ["Effects"] = 5,
-		["ACSetNameImgs"] = 3, ["PowerUpControl.sprites"] = 4,
+		["ACSetNameImgs"] = 3, ["PowerUpControl.sprites"] = 4, ["RankScrollControl.cells"] = 0,
 	};
 	const int DefaultSize = 10;
 
@@ -89,10 +92,13 @@ public static class Scenes
 		["EnemyControl.DropPoint"] = new Vector3(0.6f, -1f, 0f),
 	};
 
-	// Placeholder GameObjects that the scene keeps hidden until the scripts show them.
-	static readonly string[] Hidden = { "StageControl.TournamentUI", "NewsControl.Notification", "StageControl.Logo",
+	// Placeholder GameObjects ("Type.field") and scene objects ("Type") that the scene keeps hidden
+	// until the scripts or the player open them (the hero-type scroll view's cells play no show).
+	static readonly string[] Hidden = { "EquipScrollView", "StageControl.TournamentUI", "NewsControl.Notification", "StageControl.Logo",
 		"StageControl.LogoEffect", "TimeTravel.TimeTravelUI", "TimeTravel.Cover", "PurchaseEvent.EventView",
-		"StageControl.BossTypoEffect", "StageControl.EndingCredit" };
+		"StageControl.BossTypoEffect", "StageControl.EndingCredit", "BackgroundScrollControl.StageImageChangeData",
+		"TournamentControl.PauseGameObject", "TournamentControl.CoverObject", "TournamentControl.TournamentResultsTransform",
+		"TournamentLeftTime.TournamentStartTransform", "TournamentTimer.TimerObject", "CheckFairyTime.AddedFairyGold" };
 
 	// Plain values set in the scene: "Type.field" -> value.
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object>
@@ -109,9 +115,12 @@ public static class Scenes
 			AccessoryGetBtn.BtnSort.HighFairyStone, AccessoryGetBtn.BtnSort.HighTimeStone },
 		["ACSwapToggle.AcSwapType"] = new object[] { 0, 1, 2 },
 		["ManagerCostumeUnit.costume"] = Enum.GetValues(typeof(ManagerCostumeData.ManagerCostume)).Cast<object>().ToArray(),
+		["TournamentToggleItem.sort"] = Enum.GetValues(typeof(TournamentToggleItem.TmSort)).Cast<object>().ToArray(),
 		["Ac_ToggleItem.sort"] = new object[] { Ac_ToggleItem.ToggleSort.showHero, Ac_ToggleItem.ToggleSort.getAccessory,
 			Ac_ToggleItem.ToggleSort.mergeAccessory },
 		["EquipUpgradeCell.upgradeType"] = new object[] { EquipUpgradeCell.UpTypeWithItem.equip, EquipUpgradeCell.UpTypeWithItem.deal },
+		["BerserkBtn.potionType"] = new object[] { BerserkBtn.PotionType.Berserk, BerserkBtn.PotionType.HpPotion1, BerserkBtn.PotionType.HpPotion2 },
+		["TournamentQuestCell.quest"] = Enum.GetValues(typeof(TournamentQuestControl.QuestSort)).Cast<object>().ToArray(),
 	};
 
 	static readonly List<Component> scene = new List<Component>();
@@ -171,6 +180,7 @@ public static class Scenes
 					go.AddComponent(with);
 				if (Positions.TryGetValue(t.Name, out Vector3 position))
 					go.transform.position = position;
+				go.SetActive(!Hidden.Contains(t.Name));
 				scene.Add(go.AddComponent(t));
 			}
 		}

@@ -181,5 +181,6 @@ public class CheckFairyTime : WebAccess
         AddedFairyGold.gameObject.SetActive(false);
 
         GetFairyGold = true;
+        setTimestamp();
     }
 }

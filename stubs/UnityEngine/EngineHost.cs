@@ -172,6 +172,8 @@ namespace UnityEngine
         // Everything goes at once without messages; the clock, time scale and settings start over.
         public static void Reset()
         {
+            // The old scene's scripts are disabled and destroyed first, so they let go of static events.
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null && !go.destroyed) DestroyTree(go);
             foreach (GameObject go in objects) go.destroyed = true;
             foreach (Component c in components) c.destroyed = true;
             objects.Clear();
