@@ -106,7 +106,9 @@ public class EnemyControl : EnemyAttackControl
         GameData.enemyDied = true;
 
         Vector3 center = DropPoint.position;
-        for (int i = 0; i < dropCount; i++)
+        // A tournament boss drops nothing: the helper stays at its side until the battle ends.
+        int drops = TournamentData.NowTournament ? 0 : dropCount;
+        for (int i = 0; i < drops; i++)
         {
             ItemData.ItemSort sort = pack.items.Count > 0 ? pack.items.Dequeue() : EnemyData.Instance.RandomItem();
             Vector3 end = center + new Vector3(Random.Range(-DropRange, DropRange), Random.Range(-DropRange, DropRange) * 0.5f, 0f);
