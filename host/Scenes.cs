@@ -19,7 +19,7 @@ public static class Scenes
 	static readonly string[] NotInMainView = { "Logo", "ReloadMainView", "GageControl", "MoveControl", "HeroHitControl", "EnemyAttackControl",
 		"ItemThrow", "CoinEffect", "PowerUpControl" };
 	static readonly string[] PrefabTypes = { "AccessoryListViewCell", "RankCell" };
-	// Label components: each field that holds one gets its own.
+	// Components that each field holding one gets its own copy of (labels, background layers).
 	static readonly string[] PerField = { "ShadowText", "BackgroundScroll" };
 	// Fields that hold the same object as another field: "Type.field" -> "Type.field".
 	static readonly Dictionary<string, string> Same = new Dictionary<string, string>
@@ -139,8 +139,9 @@ public static class Scenes
 		return typeof(SaveData).Assembly.GetType(name);
 	}
 
-	static void Begin()
+	static void Begin(string sceneName)
 	{
+		EngineHost.Log("[scene] " + sceneName);
 		scene.Clear();
 		templates.Clear();
 		made.Clear();
@@ -151,7 +152,7 @@ public static class Scenes
 
 	static void BuildLogo()
 	{
-		Begin();
+		Begin("Logo");
 		var logo = new GameObject("Logo");
 		scene.Add(logo.AddComponent<Logo>());
 		logo.AddComponent<Animator>().enabled = false;
@@ -162,7 +163,7 @@ public static class Scenes
 
 	static void BuildMainView()
 	{
-		Begin();
+		Begin("MainView");
 		var types = typeof(SaveData).Assembly.GetTypes()
 			.Where(t => t.IsSubclassOf(typeof(MonoBehaviour)) && !t.IsAbstract && !t.IsGenericType
 				&& !NotInMainView.Contains(t.Name) && !PrefabTypes.Contains(t.Name) && !PerField.Contains(t.Name))
