@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +37,13 @@ public abstract class GameTest : IDisposable
 	{
 		foreach (string c in commands)
 			Host.Run(c);
+	}
+
+	/// <summary>The Text that a scene component holds in the named field.</summary>
+	protected static UnityEngine.UI.Text Label(string target, string field)
+	{
+		Component c = GameHost.Find(target);
+		return (UnityEngine.UI.Text)c.GetType().GetField(field).GetValue(c);
 	}
 
 	protected bool Logged(string text)

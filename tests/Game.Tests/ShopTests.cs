@@ -5,8 +5,6 @@ using Xunit;
 
 public class ShopTests : GameTest
 {
-	static Text Label(string type, string field) => (Text)GameHost.Find(type).GetType().GetField(field).GetValue(GameHost.Find(type));
-
 	[Fact]
 	public void ShopCellsSpendStonesAfterYes()
 	{

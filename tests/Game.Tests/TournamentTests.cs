@@ -43,8 +43,6 @@ public class TournamentTests : GameTest
 		mark = at + 1;
 	}
 
-	string Text(string target, string field) =>
-		((Text)GameHost.Find(target).GetType().GetField(field).GetValue(GameHost.Find(target))).text;
 
 	bool Popup(string text) => Log.Any(l => l.StartsWith("[popup]") && l.Contains(text));
 
@@ -101,19 +99,19 @@ public class TournamentTests : GameTest
 		StartStrongHero();
 		OpenTournament();
 		Run("tap TournamentLeftTime.TournamentStartBtnClicked", "wait 30");
-		Assert.StartsWith("Boss ", Text("StageControl", "StageText"));
+		Assert.StartsWith("Boss ", Label("StageControl", "StageText").text);
 		WaitFor("newRecord", 300f); // each boss gets 60 s; the battle ends at the first one that outlasts it
 		Host.Wait(1f);
-		Assert.Equal("00:01", Text("TournamentTimer", "TimerText1"));
+		Assert.Equal("00:01", Label("TournamentTimer", "TimerText1").text);
 		int stage = TournamentData.TournamentStage;
 		Assert.True(stage > 1);
-		Assert.Equal("Rank 1", Text("TournamentResults", "CurrentRankText"));
-		Assert.Equal("Stage " + stage, Text("TournamentResults", "CurrentStargeText"));
+		Assert.Equal("Rank 1", Label("TournamentResults", "CurrentRankText").text);
+		Assert.Equal("Stage " + stage, Label("TournamentResults", "CurrentStargeText").text);
 		Assert.True(((TournamentResults)GameHost.Find("TournamentResults")).NewRecordObject.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
 		Run("tap TournamentControl.EndBtn", "wait 10");
 		Assert.False(TournamentData.NowTournament);
-		Assert.Equal("Stage " + GameData.CurrentStage, Text("StageControl", "StageText"));
+		Assert.Equal("Stage " + GameData.CurrentStage, Label("StageControl", "StageText").text);
 	}
 
 	[Fact]
@@ -126,11 +124,11 @@ public class TournamentTests : GameTest
 		Run("tap TournamentControl.EndBtn", "wait 10");
 		OpenTournament();
 		Run("wait 2");
-		Assert.Equal("1. hero", Text("RankCell#1", "RankAndNameText"));
-		Assert.Equal("My rank: 1", Text("RankScrollControl", "UserRankText"));
-		Assert.Matches(@"^04:\d\d$", Text("TournamentLeftTime", "TimerText"));
-		Assert.Equal("10", Text("TournamentLeftTime", "FairyStoneText"));
-		Assert.Equal("100", Text("TournamentLeftTime", "TimeStoneText"));
+		Assert.Equal("1. hero", Label("RankCell#1", "RankAndNameText").text);
+		Assert.Equal("My rank: 1", Label("RankScrollControl", "UserRankText").text);
+		Assert.Matches(@"^04:\d\d$", Label("TournamentLeftTime", "TimerText").text);
+		Assert.Equal("10", Label("TournamentLeftTime", "FairyStoneText").text);
+		Assert.Equal("100", Label("TournamentLeftTime", "TimeStoneText").text);
 		Run("tap TournamentLeftTime.TournamentStartBtnClicked", "wait 2");
 		Assert.Equal(1, TournamentData.TodayPlayCount);
 		Run("tap TournamentLeftTime.TournamentStartNowBtnClicked", "tap PopUpControl.OKBtnClicked",
@@ -142,7 +140,7 @@ public class TournamentTests : GameTest
 		Assert.Equal(50, ItemData.TimeStoneAmount);
 		Assert.Equal(1, TournamentData.TodayTimeStoneUseCount);
 		Assert.Equal(2, TournamentData.TodayPlayCount);
-		Assert.StartsWith("Boss ", Text("StageControl", "StageText"));
+		Assert.StartsWith("Boss ", Label("StageControl", "StageText").text);
 	}
 
 	[Fact]
@@ -155,15 +153,15 @@ public class TournamentTests : GameTest
 		Run("tap TournamentControl.EndBtn", "wait 10");
 		int kills = TournamentData.TodayBossKillCount;
 		Assert.True(kills >= 1);
-		Assert.Equal("Boss battles 1/1", Text("TournamentQuestCell#0", "QuestContext"));
-		Assert.StartsWith("Bosses killed " + kills + "/", Text("TournamentQuestCell#1", "QuestContext"));
-		Assert.Equal("Fairy attacks 0/100", Text("TournamentQuestCell#2", "QuestContext"));
+		Assert.Equal("Boss battles 1/1", Label("TournamentQuestCell#0", "QuestContext").text);
+		Assert.StartsWith("Bosses killed " + kills + "/", Label("TournamentQuestCell#1", "QuestContext").text);
+		Assert.Equal("Fairy attacks 0/100", Label("TournamentQuestCell#2", "QuestContext").text);
 		int tickets = 5 + 5 + (kills >= 5 ? 10 : 0); // first battle, first kill, fifth kill
 		Assert.Equal(tickets, (int)TournamentData.BossTicket);
 		now = now.AddDays(1);
 		OpenTournament();
 		Assert.Equal(0, TournamentData.TodayPlayCount);
-		Assert.Equal("Last rank 1 (top 100%)", Text("TournamentQuestControl", "GetLastBattleResults"));
+		Assert.Equal("Last rank 1 (top 100%)", Label("TournamentQuestControl", "GetLastBattleResults").text);
 		Run("tap TournamentQuestControl.GetLastRewardBtnClicked");
 		Assert.True(Popup("Collect the last reward"));
 		Run("tap PopUpControl.OKBtnClicked");
