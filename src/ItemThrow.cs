@@ -181,6 +181,7 @@ public class ItemThrow : MonoBehaviour
         bagGospeed = 12f;
 
         gameObject.tag = "GetItem";
+        canTouch = false;
         Indicator.SetActive(false);
         intoBag = true;
         if (run)
