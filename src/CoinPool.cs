@@ -1,18 +1,15 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Pool of the coins that fly from the fairy gold pot (StartPos) to the gold label (EndPos).
 /// </summary>
-public class CoinPool : MonoBehaviour
+public class CoinPool : ObjectPool
 {
     public static CoinPool current;
 
     public GameObject CoinPrefab;
     public Transform StartPos;
     public Transform EndPos;
-
-    private List<GameObject> coins = new List<GameObject>();
 
     void Awake()
     {
@@ -29,13 +26,7 @@ public class CoinPool : MonoBehaviour
 
     void SendCoin()
     {
-        GameObject obj = coins.Find(o => !o.activeInHierarchy);
-        if (obj == null)
-        {
-            obj = Instantiate(CoinPrefab) as GameObject;
-            obj.transform.SetParent(transform);
-            coins.Add(obj);
-        }
+        GameObject obj = GetIdle(CoinPrefab);
         obj.transform.position = StartPos.position;
         obj.SetActive(true);
         iTween.MoveTo(obj, iTween.Hash("x", EndPos.position.x, "y", EndPos.position.y, "time", 0.8f, "easetype", iTween.EaseType.easeInOutQuad));

@@ -1,12 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Pool of the damage numbers that rise over the enemy for a moment after each hit.
 /// </summary>
-public class DamageTextPool : MonoBehaviour
+public class DamageTextPool : ObjectPool
 {
     public static DamageTextPool current;
 
@@ -15,8 +14,6 @@ public class DamageTextPool : MonoBehaviour
     public Color CriticalColor = new Color(1f, 0.3f, 0.2f);
     public Color BlessColor = new Color(1f, 0.9f, 0.2f);
 
-    private List<GameObject> texts = new List<GameObject>();
-
     void Awake()
     {
         current = this;
@@ -24,13 +21,7 @@ public class DamageTextPool : MonoBehaviour
 
     public void ShowDamageText(long damage, bool isCritical, bool isBless, Transform at)
     {
-        GameObject obj = texts.Find(o => !o.activeInHierarchy);
-        if (obj == null)
-        {
-            obj = Instantiate(DamageTextPrefab) as GameObject;
-            obj.transform.SetParent(transform);
-            texts.Add(obj);
-        }
+        GameObject obj = GetIdle(DamageTextPrefab);
         Text label = obj.GetComponent<Text>();
         label.text = string.Format("{0:#,##0}", damage);
         label.color = isCritical ? CriticalColor : (isBless ? BlessColor : NomalColor);

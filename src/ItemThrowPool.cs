@@ -1,16 +1,13 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Pool of the items an enemy throws when it dies.
 /// </summary>
-public class ItemThrowPool : MonoBehaviour
+public class ItemThrowPool : ObjectPool
 {
     public static ItemThrowPool current;
 
     public GameObject ItemThrowPrefab;
-
-    private List<GameObject> items = new List<GameObject>();
 
     void Awake()
     {
@@ -22,13 +19,7 @@ public class ItemThrowPool : MonoBehaviour
     /// </summary>
     public static void ThrowItem(ItemData.ItemSort sort, Vector3 start, Vector3 end)
     {
-        GameObject obj = current.items.Find(o => !o.activeInHierarchy);
-        if (obj == null)
-        {
-            obj = Instantiate(current.ItemThrowPrefab) as GameObject;
-            obj.transform.SetParent(current.transform);
-            current.items.Add(obj);
-        }
+        GameObject obj = current.GetIdle(current.ItemThrowPrefab);
         obj.transform.position = start;
         obj.SetActive(true);
         ItemThrow item = obj.GetComponent<ItemThrow>();

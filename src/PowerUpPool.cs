@@ -1,16 +1,13 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Pool of the power-up icons shown over the hero when a stat rises; each hides itself after 1 s.
 /// </summary>
-public class PowerUpPool : MonoBehaviour
+public class PowerUpPool : ObjectPool
 {
     public static PowerUpPool current;
 
     public GameObject PowerUpPrefab;
-
-    private List<GameObject> items = new List<GameObject>();
 
     void Awake()
     {
@@ -19,13 +16,7 @@ public class PowerUpPool : MonoBehaviour
 
     public GameObject GetPooledItem(PowerUpControl.UpSort sort, Transform at)
     {
-        GameObject obj = items.Find(o => !o.activeInHierarchy);
-        if (obj == null)
-        {
-            obj = Instantiate(PowerUpPrefab) as GameObject;
-            obj.transform.SetParent(transform);
-            items.Add(obj);
-        }
+        GameObject obj = GetIdle(PowerUpPrefab);
         obj.transform.position = at.position;
         obj.SetActive(true);
         obj.GetComponent<PowerUpControl>().SetPowerSort(sort);
