@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: does what the Unity player does. It registers the scenes, runs frames at a fixed
-/// step of simulated time and passes the player's commands (wait, tap, touch, show, save, quit)
+/// step of simulated time and passes the player's commands (wait, tap, touch, show, save, pause, quit)
 /// to the scripts.
 /// </summary>
 public class GameHost
@@ -46,6 +46,24 @@ public class GameHost
 		if (line.Length == 0 || line.StartsWith("#"))
 			return !Quitted;
 		string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		// As the Unity player does, a handler's exception or a bad target is logged and play goes on.
+		try
+		{
+			Command(words, line);
+		}
+		catch (TargetInvocationException e)
+		{
+			Debug.LogException(e.InnerException ?? e);
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+		return !Quitted;
+	}
+
+	void Command(string[] words, string line)
+	{
 		switch (words[0])
 		{
 			case "wait":
@@ -65,6 +83,11 @@ public class GameHost
 			case "save":
 				EngineHost.Log(SaveData.data.ToString());
 				break;
+			case "pause":
+				EngineHost.Pause(true);
+				EngineHost.Pause(false);
+				Step();
+				break;
 			case "quit":
 				EngineHost.Quit();
 				Quitted = true;
@@ -73,7 +96,6 @@ public class GameHost
 				EngineHost.Log("unknown command: " + line);
 				break;
 		}
-		return !Quitted;
 	}
 
 	/// <summary>Every component of the named type, active or not, in creation order.</summary>

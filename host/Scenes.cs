@@ -28,8 +28,8 @@ public static class Scenes
 		["StageControl.StageChangeBackground"] = "BackgroundScrollControl.StageImageChangeData",
 	};
 
-	// Created first, so they wake first: the data that the others read in Awake.
-	static readonly string[] WakeFirst = { "SaveData", "SecureData", "SecureControl", "ItemData", "GameControl", "IAPControl", "VungleController", "HeroControl" };
+	// Created first, so they wake first: the popup service and the data that the others use in Awake and OnEnable.
+	static readonly string[] WakeFirst = { "PopUpControl", "SaveData", "SecureData", "SecureControl", "ItemData", "GameControl", "IAPControl", "VungleController", "HeroControl" };
 
 	// Repeated children: type -> (owner field that holds them, count).
 	static readonly Dictionary<string, (string owner, int count)> Repeated = new Dictionary<string, (string, int)>

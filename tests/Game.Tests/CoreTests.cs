@@ -58,6 +58,13 @@ public class CoreTests : GameTest
 		Run("tap LanguageSelect.LanquageSelectBtnClicked", "tap LanguageSelect.KoreanBtnClicked");
 		Assert.All(labels.SelectMany(Texts), t => Assert.StartsWith("[ko] ", t));
 		Assert.False(Get<LanguageSelect>().LanguageSelectPanel.activeSelf);
+		// A Korean launch shows the tax notice as the fairy panel wakes, and the panel reads on.
+		ItemData.AddFairyStone(5);
+		Run("quit");
+		PopUpControl.current = null; // as in a new process
+		Start();
+		Assert.True(Logged("[popup]  | [ko] Tax notice"));
+		Assert.Equal("5", Label("FairyPanelControl", "StoneAmountLabel").text);
 		Run("tap LanguageSelect.JapaneseBtnClicked");
 		Assert.All(labels.SelectMany(Texts), t => Assert.StartsWith("[ja] ", t));
 		Assert.Equal(LocalizedString.Language.Japaness, LocalizedString.currentLanguage);
@@ -109,6 +116,10 @@ public class CoreTests : GameTest
 		Run("tap ScreenshotMode.DataValueChane 3");
 		Assert.Equal(3, ScreenshotMode.currentScreen);
 		Assert.Equal("SELECTED SCREEN DATA 3", Get<ScreenshotMode>().LogLabel.text);
+		// A handler's exception or a missing target is logged and the host plays on.
+		Assert.True(Host.Run("tap ScreenshotMode.DataValueChane abc") && Host.Run("show NoSuchPanel"));
+		Assert.True(Logged("Exception: FormatException") && Logged("no NoSuchPanel in the scene"));
+		Assert.Equal(3, ScreenshotMode.currentScreen);
 	}
 
 	[Fact]

@@ -28,12 +28,15 @@ public class StartAndSaveTests : GameTest
 	}
 
 	[Fact]
-	public void SaveIsWrittenEveryFiveSecondsAndOnQuitAndReadBack()
+	public void SaveIsWrittenEveryFiveSecondsAndOnPauseAndQuitAndReadBack()
 	{
 		Start();
 		File.Delete(SaveFile);
 		Host.Wait(5f);
 		Assert.True(File.Exists(SaveFile));
+		GameData.CurrentStage = 6;
+		Run("pause");
+		Assert.Contains("\"CurrentStage\":\"6\"", File.ReadAllText(SaveFile));
 		GameData.CurrentStage = 7;
 		Run("quit");
 		Assert.Contains("\"CurrentStage\":\"7\"", File.ReadAllText(SaveFile));
