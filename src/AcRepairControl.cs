@@ -308,7 +308,7 @@ public class AcRepairControl : MonoBehaviour
                     CheckWebConnection.current.CheckInternet(() => {
                         ItemData.ReduceTimeStone(RepairAmount);
                         RegenerateOption(selected, isFairy);
-                    },null);
+                    },NowRepairSetFalse);
                 }
                 else
                 {

@@ -142,6 +142,16 @@ public class AccessoryTests : GameTest
 		Assert.True(Owned[0].repairCount == 0 && Owned[0].repairFairyCount == 0);
 		Assert.Equal(new[] { 0, 0 }, new[] { ItemData.TimeStoneAmount, ItemData.CurrentFairyStone });
 		Assert.Equal("50", Label("AcRepairCell#0", "TimestoneAmountText"));
+		// Offline, a failed time-stone reroll does not lock the next one.
+		Server.Dispose();
+		ItemData.AddTimeStone(50);
+		for (int i = 1; i <= 2; i++)
+		{
+			Run("tap AcRepairCell#0.TimeStoneBtnClicked", "tap PopUpControl.RightBtnClicked");
+			Online(() => Log.Count(l => l.Contains("An internet connection is needed.")) == i);
+			Run("tap PopUpControl.OKBtnClicked");
+		}
+		Assert.Equal(50, ItemData.TimeStoneAmount);
 	}
 
 	[Fact]
