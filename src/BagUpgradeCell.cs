@@ -28,7 +28,7 @@ public class BagUpgradeCell : MonoBehaviour {
         AmountLabel.text = UpgradeCost.ToString();
 
         int nextlv = ItemData.BagMaxCapacity;
-        NextCapacity.text = nextlv.ToString() + " + 10";
+        NextCapacity.text = nextlv.ToString() + " + " + UpgradeData.BagUpgradeAmount;
     }
 
     public void UpgradeBtn() {

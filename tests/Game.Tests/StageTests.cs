@@ -119,6 +119,7 @@ public class StageTests : GameTest
 		Assert.Equal(at, slave.position);
 		Run("tap BagUpgradeCell.UpgradeBtn");
 		Assert.Equal((100, 50L), (ItemData.BagMaxCapacity, ItemData.CurrentGold));
+		Assert.Equal("100 + " + UpgradeData.BagUpgradeAmount, Label("BagUpgradeCell", "NextCapacity").text);
 		ItemData.AddGold(50);
 		Run("tap BagUpgradeCell.UpgradeBtn");
 		Assert.Equal((100 + UpgradeData.BagUpgradeAmount, 0L), (ItemData.BagMaxCapacity, ItemData.CurrentGold));
