@@ -101,10 +101,8 @@ public class TournamentWebData : WebAccess {
 		}
 
 		JSONNode node = JSONNode.Parse (response.text);
-		// Server rank is zero-based, hence +1; it is only filled if not already known.
-		if (TournamentData.currentRank < 1) {
-			TournamentData.currentRank = node ["rank"].AsInt+1;
-		}
+		// Server rank is zero-based, hence +1.
+		TournamentData.currentRank = node ["rank"].AsInt+1;
 		bool newRecord = node ["newRecord"].AsBool;
 		
 		if (SendScoreDataCallBack != null) {

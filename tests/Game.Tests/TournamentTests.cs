@@ -97,7 +97,14 @@ public class TournamentTests : GameTest
 	public void TournamentRunsSixtySecondsThenSendsTheScoreAndShowsTheResults()
 	{
 		StartStrongHero();
+		// The day's first battle, ten minutes ago: a score of 1, second to a rival's.
+		now = now.AddMinutes(-10);
+		using (var web = new System.Net.Http.HttpClient())
+			foreach (string nick in new[] { "rival", "hero" })
+				web.Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, Server.Url + "getuserscore?nickName=" + nick + "&score=1"));
+		now = now.AddMinutes(10);
 		OpenTournament();
+		Assert.Equal(2, TournamentData.currentRank);
 		Run("tap TournamentLeftTime.TournamentStartBtnClicked", "wait 30");
 		Assert.StartsWith("Boss ", Label("StageControl", "StageText").text);
 		WaitFor("newRecord", 300f); // each boss gets 60 s; the battle ends at the first one that outlasts it
