@@ -234,6 +234,7 @@ public class ItemData : MonoBehaviour
             
             // Keeps the TimeStone count mirrored in the secure copy so later tamper checks match.
             SecureData.saveSecureData(currentAmount, ItemSort.TimeStone.ToString());
+            if (ItemAdded != null) ItemAdded(name);
         }
         else
         {

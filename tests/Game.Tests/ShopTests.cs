@@ -150,6 +150,7 @@ public class ShopTests : GameTest
 		Assert.Equal("Total 97", Label("TimeTravel", "Total").text);
 		Run("tap TimeTravel.GoBtn", "wait 6");
 		Assert.Equal(97, ItemData.TimeStoneAmount);
+		Assert.Equal("97", Label("SegmentControl", "TimeStoneLabel").text);
 		Assert.Equal(1, TimeStoneData.TimeTravelTime);
 		Assert.Equal(0, ItemData.CurrentGold);
 		Assert.Equal(1, GameData.HeroAttackLV);
