@@ -38,8 +38,13 @@ public class Ac_ToggleItem : MonoBehaviour
             case ToggleSort.mergeAccessory: Toggle1.text = AccessoryText.GetText(AccessoryText.AccessoryTextEnum.mergeAccessory); break;
             case ToggleSort.showHero: Toggle1.text = AccessoryText.GetText(AccessoryText.AccessoryTextEnum.showHero);break;
         }
-        // This subscription is never removed, so a destroyed tab still receives language changes.
+        // Removed in OnDestroy, so a destroyed tab receives no language changes.
         LanguageSelect.languageChangeEvent += LanguageChange;
+    }
+
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
     }
 
     void LanguageChange()

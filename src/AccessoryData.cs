@@ -99,11 +99,12 @@ public class AccessoryData : MonoBehaviour {
         LocalizedString.Language currentLan = LocalizedString.currentLanguage;
 
         // Row 0 is the header. Each following line must have a numeric first column, or int.Parse
-        // throws; a trailing empty line would too.
+        // throws; empty lines, such as the one after a trailing newline, are skipped.
         for (int k = 1; k < lines.Length; k++)
         {
 
             string currLine = lines[k];
+            if (currLine.Trim().Length == 0) continue;
 
 
 

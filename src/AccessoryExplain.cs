@@ -65,9 +65,14 @@ public class AccessoryExplain : MonoBehaviour {
     void Start () {
         DOTween.Init();
         LanguageChange();
-        // Never unsubscribed, so a destroyed panel would still receive language change calls.
+        // Removed in OnDestroy, so a destroyed panel receives no language change calls.
         LanguageSelect.languageChangeEvent += LanguageChange;
 	}
+
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
+    }
 
 
     void LanguageChange()

@@ -30,6 +30,11 @@ public class AccessoryGetBtn : MonoBehaviour {
         LanguageSelect.languageChangeEvent += SetBtnData;
 	}
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= SetBtnData;
+    }
+
     void SetBtnData()
     {
         string lowGrade = AccessoryText.GetText(AccessoryText.AccessoryTextEnum.lowGrade);

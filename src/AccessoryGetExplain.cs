@@ -41,6 +41,11 @@ public class AccessoryGetExplain : MonoBehaviour {
         LanguageSelect.languageChangeEvent += LanguageChange;
 	}
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
+    }
+
     void LanguageChange()
     {
         OKBtnText.text = LocalizedString.val(LocalizedString.TextKey.OK);

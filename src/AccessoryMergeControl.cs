@@ -47,7 +47,8 @@ public class AccessoryMergeControl : MonoBehaviour {
 			MergeCellSet ();
 		}
 		if (process == MergeProcess.allMergeItemSelected && !NowMerge) {
-			// NowMerge blocks repeated merges until SetMergeFirstStep clears it.
+			// NowMerge blocks repeated merges until SetMergeFirstStep, a declined warning or a failed
+			// check clears it.
 			NowMerge = true;
 			CheckWebConnection.current.CheckInternet(()=>{
 				if(currentSelectedAccessoryLv > 0){
@@ -64,14 +65,14 @@ public class AccessoryMergeControl : MonoBehaviour {
 						PopUpControl.Show(string.Empty, AccessoryText.GetText(AccessoryText.AccessoryTextEnum.gradeWarning),
 							LocalizedString.val(LocalizedString.TextKey.No),
 							LocalizedString.val(LocalizedString.TextKey.Yes),
-							null,
+							()=>{ NowMerge = false; },
 							()=>{
 								MergeActucalProcess(mergedAccessoryLv);
 							}
 						);
 					}
 				}
-			}, null);
+			}, ()=>{ NowMerge = false; });
 		}
 	}
 

@@ -50,6 +50,11 @@ public class BagControl : MonoBehaviour {
 		PetControl.petEquiped += setBag;
 	}
 
+	void OnDisable() {
+		ItemData.bagUpgrade -= setBag;
+		PetControl.petEquiped -= setBag;
+	}
+
 	public void setBag() {
 		bagCapacity = ItemData.BagMaxCapacity;
 		currentCapacity = ItemData.BagCurrentCapacity;

@@ -117,6 +117,9 @@ public class DealUpgradeCell : MonoBehaviour {
                 Debug.LogWarning( "DealData Must Array" );
             }
 
+		} else {
+			// At the cap the last level's items buy nothing more.
+			needItems.Clear();
 		}
     }
 

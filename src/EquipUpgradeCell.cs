@@ -132,6 +132,8 @@ public class EquipUpgradeCell : MonoBehaviour
 						// Only the first three entries get a slot in the view, but every entry
 						// goes into needItems and is checked and charged.
 						if (i == 0) {
+							Item1Image.gameObject.SetActive (true);
+							Item1Amount.gameObject.SetActive (true);
 							Item1Image.sprite = itemSprite;
 							Item1Amount.text = amount.ToString ();
 						} else if (i == 1) {
@@ -228,6 +230,8 @@ public class EquipUpgradeCell : MonoBehaviour
                         needItems.Add(newUpNeed);
                         if (i == 0)
                         {
+                            Item1Image.gameObject.SetActive(true);
+                            Item1Amount.gameObject.SetActive(true);
                             Item1Image.sprite = itemSprite;
                             Item1Amount.text = amount.ToString();
                         }

@@ -117,12 +117,11 @@ public class ItemData : MonoBehaviour
     void Update(){
     }
     /// <summary>
-    /// Replaces the whole item node with an empty string. Later reads index into it and find no
-    /// amounts.
+    /// Replaces the whole item node with an empty one, so every amount reads as none.
     /// </summary>
     public static void ItemDataReset ()
     {
-        SaveData.data[itemDataFileName] = string.Empty;
+        SaveData.data[itemDataFileName] = new JSONClass();
         SaveData.save();
 
     }
@@ -202,8 +201,10 @@ public class ItemData : MonoBehaviour
 		currentAmount += amount;
 
 
-		// Clamping means a removal larger than the stock leaves 0, not a negative count.
+		// Clamping means a removal larger than the stock leaves 0, not a negative count, and only
+		// the stock leaves the bag.
 		if (currentAmount < 0) {
+			amount -= currentAmount;
 			currentAmount = 0;
 		}
 

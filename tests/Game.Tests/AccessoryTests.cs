@@ -169,5 +169,18 @@ public class AccessoryTests : GameTest
 		Run("tap AccessoryMergeControl.MergeBtnClicked");
 		Online(() => Owned.Length == 2);
 		Assert.Equal(new[] { 3, 1 }, Owned.Select(a => a.lv));
+		// Declining the top-grade warning leaves the merge button working.
+		AccessorySaveData.addNewAccessory(Ac(5, "attackPer", 9));
+		AccessorySaveData.addNewAccessory(Ac(5, "hpPer", 9));
+		Run("tap AccessoryListViewControl.SetCell", "tap AccessoryMergeControl.MergeBtnClicked");
+		Pick(0);
+		Pick(1);
+		for (int i = 1; i <= 2; i++)
+		{
+			Run("tap AccessoryMergeControl.MergeBtnClicked");
+			Online(() => Log.Count(l => l.Contains("| No/Yes")) == i);
+			Run("tap PopUpControl.LeftBtnClicked");
+		}
+		Assert.Equal(4, Owned.Length);
 	}
 }

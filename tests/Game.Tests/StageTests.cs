@@ -159,6 +159,15 @@ public class StageTests : GameTest
 		Run("tap DealUpgradeCell.UpgradeBtnClicked", "tap DealUpgradeCell.UpgradeBtnClicked");
 		Assert.Equal(2, GameData.currentDealLv);
 		Assert.Equal((0, 0), (Owned("Wood"), Owned("Stone")));
+		// The cell's cap of 30 holds, even with the last level's items owned twice.
+		GameData.currentDealLv = 29;
+		Add(126, "Bone");
+		Add(194, "Diamond");
+		deal.SetActive(false);
+		deal.SetActive(true);
+		Run("tap DealUpgradeCell.UpgradeBtnClicked", "tap DealUpgradeCell.UpgradeBtnClicked");
+		Assert.Equal(30, GameData.currentDealLv);
+		Assert.Equal((63, 97), (Owned("Bone"), Owned("Diamond")));
 	}
 
 	[Fact]
