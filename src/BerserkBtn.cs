@@ -47,6 +47,10 @@ public class BerserkBtn : MonoBehaviour {
 		findCoolTime ();
 	}
 
+	void OnDestroy () {
+		StageControl.timeTravel -= SetDefalut;
+	}
+
 	void SetDefalut() {
 		iTween.Stop (this.gameObject);
 		UpdateImageFill (1f);

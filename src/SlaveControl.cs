@@ -326,9 +326,11 @@ public class SlaveControl : MoveControl {
 	}
 
 	void OnEnable(){
-		// Subscribes on every enable with no matching unsubscribe, so re-enabling adds another
-		// handler.
 		BagControl.bagIsFullEvent += ItemFullEventGo;
+	}
+
+	void OnDisable(){
+		BagControl.bagIsFullEvent -= ItemFullEventGo;
 	}
 	
 	public void ItemFullEventGo() {

@@ -41,6 +41,11 @@ public class TimeTravel : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= SetBtnText;
+    }
+
 
     void SetBtnText()
     {
