@@ -874,9 +874,7 @@ public class HeroControl : HeroHitControl
     //luck
     private void SetCriticalRate()
     {
-        // Only the base rate is applied here, so equipment, accessory and bless bonuses to the
-        // critical rate are absent until the next SetHeroStatus.
-        CriticalRate = GameData.HeroCriticalRate;
+        SetHeroStatus();
     }
 
 

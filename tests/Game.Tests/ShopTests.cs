@@ -145,10 +145,15 @@ public class ShopTests : GameTest
 		GameData.CurrentStage = 150;
 		GameData.HeroAttackLV = 100;
 		ItemData.AddGold(5000);
+		AccessorySaveData.addNewAccessory(new ACData { name = "c", lv = 1, effectName1 = "criticalPer", effectVal1 = 3 });
+		Run("tap AccessoryManager.GoAccessoryView", "tap AccessoryListViewControl.SetCell", "tap AccessoryListViewCell#1.ShowExplainView",
+			"tap AccessoryExplain.EquipBtnClicked", "tap AccessoryManager.BackToGameView");
 		Run("tap TimeTravel.BtnClicked");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("Total 97", Label("TimeTravel", "Total").text);
-		Run("tap TimeTravel.GoBtn", "wait 6");
+		Run("tap TimeTravel.GoBtn", "wait 1.5");
+		Assert.EndsWith("Critical 8%", HeroControl.current.HeroDamageLabel.text);
+		Run("wait 4.5");
 		Assert.Equal(97, ItemData.TimeStoneAmount);
 		Assert.Equal("97", Label("SegmentControl", "TimeStoneLabel").text);
 		Assert.Equal(1, TimeStoneData.TimeTravelTime);
