@@ -50,7 +50,7 @@ public class TimeStoneData : MonoBehaviour {
             // A stored zero means the value was never set, so the base cost is returned instead. A
             // real cost of zero cannot be kept.
             if (val == 0)
-                val = UpgradeData.TimeStoneHpUpAmountBase;
+                val = UpgradeData.TimeStoneSpeedUpAmountBase;
             return val;
         }
         set {
@@ -105,8 +105,8 @@ public class TimeStoneData : MonoBehaviour {
         set {
             int val = value;
             // Clamps to its cap before the cost rises, the same order as the other level setters.
-            if (val >= UpgradeData.TimeStoneHpUpMax)
-                val = UpgradeData.TimeStoneHpUpMax;
+            if (val >= UpgradeData.TimeStoneRecoverMax)
+                val = UpgradeData.TimeStoneRecoverMax;
 
             int stone_amount = RecoverHpPerSecUpAmount;
             RecoverHpPerSecUpAmount = stone_amount + UpgradeData.TimeStoneRecoverStoneAmountRate;
