@@ -45,11 +45,11 @@ public class BalanceData : MonoBehaviour {
             {
                 var item = _items.Dequeue();
                 long price = ItemData.Instance.getItemPrice(item.ToString());
-                // The multiplier uses the target stage, not i, for every earlier stage. Stage 45
-                // gives multi 2, so each price scales by 1 + 2 * DealRate.
-                if (stage > 20)
+                // Each stage scales by its own multiplier. Stage 45 gives multi 2, so each price
+                // scales by 1 + 2 * DealRate.
+                if (i > 20)
                 {
-                    int multi = stage / 20;
+                    int multi = i / 20;
                     price = (long)(price * (1 + UpgradeData.DealRate * multi));
                 }
                 sum += price;
