@@ -25,8 +25,7 @@ public class LayerControl : MonoBehaviour {
         foreach(SpriteRenderer sprite in spriteParts)
         {
             
-            // The value goes into sortingLayerID, not sortingOrder.
-            sprite.sortingLayerID = (int)layer;
+            sprite.sortingOrder = (int)layer;
         }
     }
 }
