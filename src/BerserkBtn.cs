@@ -35,7 +35,7 @@ public class BerserkBtn : MonoBehaviour {
 
 	private bool nowCooltime = false;
 	private int restSec = 0;
-	private int displayRestSec = 0;
+	private float displayRestSec = 0;
 
 	public Text TimerLabel;
 	public enum PotionType{Berserk, HpPotion1, HpPotion2};
@@ -134,7 +134,7 @@ public class BerserkBtn : MonoBehaviour {
 		if (nowCooltime) {
 			// Remaining time comes from the click time, not restSec, since restSec stays fixed
 			// after the click.
-			displayRestSec = (int) (restSec - (Time.time - startTime));
+			displayRestSec = restSec - (Time.time - startTime);
 			roundedRestSeconds = Mathf.CeilToInt(displayRestSec);
 			displaySeconds = roundedRestSeconds % 60;
 			displayMinutes = roundedRestSeconds / 60;

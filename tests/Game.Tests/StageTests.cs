@@ -170,13 +170,13 @@ public class StageTests : GameTest
 		Assert.True(WaitUntil(() => hero.currentHp < hero.HP, 120f));
 		Run("tap BerserkBtn#1.BtnClicked");
 		Assert.Equal(hero.HP, hero.currentHp);
-		Assert.Equal("00:29", potion.TimerLabel.text);
+		Assert.Equal("00:30", potion.TimerLabel.text);
 		Run("tap BerserkBtn#0.BtnClicked");
 		Assert.Equal("Attack 20 Critical 5%", hero.HeroDamageLabel.text);
-		Assert.Equal("04:59", ((BerserkBtn)GameHost.Find("BerserkBtn#0")).TimerLabel.text);
+		Assert.Equal("05:00", ((BerserkBtn)GameHost.Find("BerserkBtn#0")).TimerLabel.text);
 		Host.Wait(2f);
 		Run("tap BerserkBtn#1.BtnClicked");
-		Assert.Equal("00:27", potion.TimerLabel.text);
+		Assert.Equal("00:28", potion.TimerLabel.text);
 		Host.Wait(18f);
 		Assert.Equal("Attack 10 Critical 5%", hero.HeroDamageLabel.text);
 	}
