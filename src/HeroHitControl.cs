@@ -34,8 +34,8 @@ public class HeroHitControl : MoveControl
         SoundControl.HeroHit();
 
         iTween.ShakePosition(this.gameObject, iTween.Hash("x", 0.1f, "time", .5f));
-        // Each hit schedules its own hide, so the effect can switch off one second after an
-        // earlier hit.
+        // A new hit restarts the hide, so the effect stays on one second after the latest hit.
+        CancelInvoke("deactiveHitEffect");
         Invoke("deactiveHitEffect", 1);
     }
 
