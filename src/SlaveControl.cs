@@ -159,8 +159,7 @@ public class SlaveControl : MoveControl {
 					if (!enemyControl.gameObject.activeInHierarchy) {
 						//stop .. no enemy
 						AllItemGet();
-					}
-					if (heroControl.Die) {
+					} else if (heroControl.Die) {
 						AllItemGet();
 					}
 				} else {
