@@ -159,8 +159,7 @@ public class SlaveControl : MoveControl {
 					if (!enemyControl.gameObject.activeInHierarchy) {
 						//stop .. no enemy
 						AllItemGet();
-					}
-					if (heroControl.Die) {
+					} else if (heroControl.Die) {
 						AllItemGet();
 					}
 				} else {
@@ -326,9 +325,11 @@ public class SlaveControl : MoveControl {
 	}
 
 	void OnEnable(){
-		// Subscribes on every enable with no matching unsubscribe, so re-enabling adds another
-		// handler.
 		BagControl.bagIsFullEvent += ItemFullEventGo;
+	}
+
+	void OnDisable(){
+		BagControl.bagIsFullEvent -= ItemFullEventGo;
 	}
 	
 	public void ItemFullEventGo() {
