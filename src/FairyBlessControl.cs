@@ -115,13 +115,14 @@ public class FairyBlessControl : MonoBehaviour
 
     /// <summary>
     /// Reads the remaining time from GameData, not the argument; callers must store it there first.
-    /// A second call while running starts another coroutine.
+    /// A second call while running stops the running countdown and starts it again.
     /// </summary>
     public void setTime(int sec)
     {
         nowCooltime = true;
         displayRestSec = GameData.BlessRemainTime;
         ShowRestSec();
+        StopAllCoroutines();
         StartCoroutine(CoolTimeStart());
         restSec = sec;
     }

@@ -49,6 +49,10 @@ public class ShopTests : GameTest
 		Assert.Equal(0, GameData.BlessRemainTime);
 		Assert.Equal(attack, hero.AttackPoint);
 		Assert.Equal("50", Label("FairyCell#0", "AmountLabel").text);
+		// A second Yes queued while the first blessing runs restarts its countdown; one countdown runs.
+		ItemData.AddFairyStone(100);
+		Run("tap FairyCell#0.UseBtnClicked", "tap FairyCell#0.UseBtnClicked", "tap PopUpControl.RightBtnClicked", "tap PopUpControl.RightBtnClicked", "wait 1");
+		Assert.Equal("02:59", Label("FairyCell#0", "SubTextLabel").text);
 	}
 
 	[Fact]
