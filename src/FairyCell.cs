@@ -131,7 +131,8 @@ public class FairyCell : MonoBehaviour {
 		}
 		/// <summary>
 		/// The Bless cell listens for the blessing ending so its price comes back; OnDisable
-		/// removes the handler to keep the static event from holding a disabled cell.
+		/// removes the handler whatever the type, since the panel sets the type after OnEnable,
+		/// to keep the static event from holding a disabled cell.
 		/// </summary>
 		void OnEnable()
 		{
@@ -146,10 +147,7 @@ public class FairyCell : MonoBehaviour {
 
 		void OnDisable()
 		{
-				if(type==FairyCellType.Bless)
-				{
-						FairyBlessControl.FairyBlessEnd-=SetCell;
-				}
+				FairyBlessControl.FairyBlessEnd-=SetCell;
 		}
 
 		public void SetCell()
@@ -210,9 +208,9 @@ public class FairyCell : MonoBehaviour {
 								StoneImage.gameObject.SetActive(false);
 								AmountLabel.gameObject.SetActive(false);
 								SubTextLabel.text=LocalizedString.val(LocalizedString.TextKey.MaxSpeed);
-								// The max-level format gets only the current speed, so its text
-								// must not refer to a second argument.
-								ExplainLabel.text=string.Format(LocalizedString.val(LocalizedString.TextKey.ManagerSpeed),speed.ToString());
+								// The same two-argument format as below; at max the next speed is
+								// the current one.
+								ExplainLabel.text=string.Format(LocalizedString.val(LocalizedString.TextKey.ManagerSpeed),speed.ToString(),speed.ToString());
 						}
 						else
 						{
