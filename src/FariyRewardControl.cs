@@ -58,13 +58,24 @@ public class FariyRewardControl : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        GameData.fairyCountChanged -= FairyCountChanged;
+        GameData.fairyRewardAmountGoldChanged -= FairyAmountChanged;
+        GameData.fairyRewardLvChanged -= FairyLvChanged;
+
+        GameData.addedFairyEvent -= FairyCountChanged;
+        FairyAttackControl.fairyAttackEvent -= FairyCountChanged;
+    }
+
     void StartFariyAction()
     {
         iTween.MoveTo(FairyImage, iTween.Hash("y", 20f, "time", 2f, "easetype", iTween.EaseType.easeInOutQuad,
                                               "looptype", iTween.LoopType.pingPong, "islocal", true));
         FairyLvChanged();
         FairyAmountChanged();
-        // Started by name as a string.
+        // Started by name as a string; a running one is stopped first so only one accrues.
+        StopCoroutine("addCoin");
         StartCoroutine("addCoin");
     }
 
@@ -140,7 +151,7 @@ public class FariyRewardControl : MonoBehaviour
     long fairyamount;
     float effectTime;
 
-    int addedGold;
+    long addedGold;
 
     public void GetRewardAmount()
     {
@@ -178,7 +189,7 @@ public class FariyRewardControl : MonoBehaviour
 
                 // Splits the amount evenly over the coin ticks, e.g. 1000 gold, 25 coins:
                 // effectTime 1.25 s, 40 gold per tick.
-                addedGold = (int)(fairyamount / effectTime * 0.05f);
+                addedGold = (long)(fairyamount / effectTime * 0.05f);
 
                 StartCoroutine(coinEffect());
                 StartCoroutine(AddGold());

@@ -212,5 +212,17 @@ public class StageTests : GameTest
 		Assert.Contains(GameHost.All("CoinEffect"), c => c.gameObject.activeInHierarchy);
 		Host.Wait(2f);
 		Assert.Equal(amount, ItemData.CurrentGold);
+		// Fairies gone and back (time travel, then a catch): still one accrual a second.
+		GameData.FairyCount = 0;
+		GameData.FairyCount = 2;
+		before = GameData.FairyRewardAmount;
+		Host.Wait(5f);
+		Assert.InRange(GameData.FairyRewardAmount - before, 4 * 2 * UpgradeData.FairyRewardGoldBaseAmount, 6 * 2 * UpgradeData.FairyRewardGoldBaseAmount);
+		// A pot past the int range is paid out in the same time as a small one.
+		GameData.FairyRewardAmount = 100000000000L;
+		long gold = ItemData.CurrentGold;
+		Run("tap FariyRewardControl.GetRewardAmount");
+		Host.Wait(2.5f);
+		Assert.Equal(gold + 100000000000L, ItemData.CurrentGold);
 	}
 }
