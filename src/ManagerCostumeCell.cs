@@ -169,9 +169,8 @@ public class ManagerCostumeCell : MonoBehaviour {
 						int currentTicket = (int)TournamentData.BossTicket;
 						TournamentData.BossTicket = currentTicket - CostumeCost;
 
-						// Shows the count taken when the button was pressed, minus the cost, not
-						// the live value.
-						ManagerCostumeScrollView.current.setTicketCount(currentBossTiket-CostumeCost);
+						// Shows the live count after the cost.
+						ManagerCostumeScrollView.current.setTicketCount((int)TournamentData.BossTicket);
 
 						// The callback runs SetCells, which redraws this cell as unEquip; the
 						// status set below agrees with it.
@@ -199,7 +198,7 @@ public class ManagerCostumeCell : MonoBehaviour {
 						int currentTicket = (int)TournamentData.BossTicket;
 						TournamentData.BossTicket = currentTicket -costumeUpgradeAmount;
 
-						ManagerCostumeScrollView.current.setTicketCount(currentBossTiket-costumeUpgradeAmount);
+						ManagerCostumeScrollView.current.setTicketCount((int)TournamentData.BossTicket);
 						// 레벨업 처리
 						costumeLv ++;
 						ManagerCostumeData.SetCustumeLv(currentCostume,costumeLv);
@@ -225,7 +224,8 @@ public class ManagerCostumeCell : MonoBehaviour {
 				ManagerCostumeScrollView.current.SetCells ();
 				ManagerCostumeData.costumeChange();
 				// Subscribes once per equip and ManagerChatFire unsubscribes itself, so the chat
-				// fires only on the next manager change event.
+				// fires only on the next manager change event, and only for the costume worn then.
+				StageControl.mangerChangeEvent -=  ManagerChatFire;
 				StageControl.mangerChangeEvent +=  ManagerChatFire;
 			});			
 		}
@@ -235,7 +235,7 @@ public class ManagerCostumeCell : MonoBehaviour {
 	void ManagerChatFire(){
 		StageControl.mangerChangeEvent -=  ManagerChatFire;
 		// The default costume has no costume chat.
-		if(currentCostume != ManagerCostumeData.ManagerCostume.nomal)
+		if(currentCostume != ManagerCostumeData.ManagerCostume.nomal && currentCostume == ManagerCostumeData.currentCostume)
 			ChatControl.ManagerCostumeChatFire(currentCostume);
 	}
 }

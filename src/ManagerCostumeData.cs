@@ -125,6 +125,7 @@ public class ManagerCostumeData : MonoBehaviour {
 		if(lv < maxLv){
 			SaveData.data [fileName] [CustumeLv_key][costume.ToString()] = lv.ToString();
 			SaveData.save ();
+			managerCostumeEffectSet();
 		}
 	}
 
@@ -141,11 +142,11 @@ public class ManagerCostumeData : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Uses the stored level with no +1, so a level-0 costume gives no bonus, while the shop shows
-	/// the level+1 values.
+	/// Uses the stored level +1, the same values the shop shows, so a level-0 costume gives the
+	/// Lv.1 bonus.
 	/// </summary>
 	public static void managerCostumeEffectSet(){
-		int lv = CustumeLv (currentCostume);
+		int lv = CustumeLv (currentCostume) + 1;
 		Debug.Log ("managerCostumeEffectSet : " + lv);
 		_dragonCriticalRate = rateBaseVal * lv;
 		_dragonCriticalEffect = dragonEffectBase * lv;

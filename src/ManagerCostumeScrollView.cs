@@ -32,8 +32,12 @@ public class ManagerCostumeScrollView : MonoBehaviour {
 	void Start () {		
 		Debug.Log ("BossTickets : " + TournamentData.BossTicket);
 		setTicketCount ((int)TournamentData.BossTicket);
-		// Subscribed here with no matching unsubscribe in this class.
+		// Subscribed here; OnDestroy unsubscribes.
 		TournamentData.bossticketCountEvent += setTicketCount;
+	}
+
+	void OnDestroy () {
+		TournamentData.bossticketCountEvent -= setTicketCount;
 	}
 
 

@@ -18,6 +18,12 @@ public class PetAndCostumeTests : GameTest
 		var unit = GameHost.All("ManagerCostumeUnit").Cast<ManagerCostumeUnit>().First(u => u.costume == ManagerCostumeData.ManagerCostume.King);
 		Assert.Same(unit.Body, ManagerCostumeControl.current.Body.sprite);
 		Assert.Equal("Wearing", ManagerCostumeScrollView.current.cells[3].BtnText.text);
+		// The worn costume applies the level the shop shows, also right after an upgrade.
+		Assert.Equal(ManagerCostumeData.dragonRate(ManagerCostumeData.ManagerCostume.King), ManagerCostumeData.dragonCriticalRate);
+		TournamentData.BossTicket = 100;
+		Run("tap ManagerCostumeCell#3.BuyPutOnBtnClicked", "tap PopUpControl.RightBtnClicked");
+		Assert.Equal(1, ManagerCostumeData.CustumeLv(ManagerCostumeData.ManagerCostume.King));
+		Assert.Equal(ManagerCostumeData.dragonRate(ManagerCostumeData.ManagerCostume.King), ManagerCostumeData.dragonCriticalRate);
 		Assert.False(Logged("King costume"));
 		int stage = GameData.CurrentStage;
 		Run("tap StageControl.GoNextStage");
