@@ -37,6 +37,8 @@ public class PetExplainView : MonoBehaviour {
 	public void ShowExplainView(bool show){
 		Vector3 size = Vector3.zero;
 		if (show) {
+			// A hide still pending from a close just before must not deactivate the reopened view.
+			CancelInvoke ("Deactive");
 			ExplainObject.SetActive(true);
 			size = Vector3.one;
 		}
