@@ -150,8 +150,11 @@ public class CheckFairyTime : WebAccess
     void OnApplicationQuit()
     {
         Debug.Log("quit checkTime");
-        // Saves on quit even if offline gold is still uncollected.
-        savedTimeStamp = timeStampTemp;
+        // Keeps the old timestamp while offline gold is still uncollected, as on pause.
+        if (GetFairyGold)
+        {
+            savedTimeStamp = timeStampTemp;
+        }
     }
 
     void getTimeStampEvent()
