@@ -80,13 +80,13 @@ public class TournamentQuestControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Linear scan for the first step not below currentVal; if none matches idx stays 0, but
-	/// callers only use counts where a match is expected.
+	/// Linear scan for the first step not below currentVal; a count past the last step maps to
+	/// the last step.
 	/// </summary>
 	private QuestStep getQData(int currentVal, int[] steps, int[] rewards ) {
 		
 		int i = 0;
-		int idx = 0;
+		int idx = steps.Length - 1;
 		foreach(int step in steps) {
 			if(currentVal <= step) {
 				idx = i;
@@ -122,7 +122,7 @@ public class TournamentQuestControl : MonoBehaviour {
 		int percent = (int)(((float)rank / (float)total) * 100);
 
 		int i = 0;
-		int idx = 0;
+		int idx = lastRewardStep.Length - 1;
 		foreach(int step in lastRewardStep) {
 			if(percent < step) {
 				idx = i;

@@ -180,6 +180,11 @@ public class TournamentTests : GameTest
 		Run("tap TournamentQuestControl.GetLastRewardBtnClicked");
 		Assert.Equal(tickets + 2000, (int)TournamentData.BossTicket); // rank 1 of the last round
 		Assert.True(TournamentData.TodayRewardsGet);
+		TournamentData.TodayPlayCount = 101; // past the last step, 100
+		TournamentQuestControl.current.SetData();
+		Assert.Equal("Boss battles 101/100", Label("TournamentQuestCell#0", "QuestContext").text);
+		Assert.Equal("500", Label("TournamentQuestCell#0", "RewardAmountText").text);
+		Assert.Equal(10, TournamentQuestControl.current.lastBattleReward(11, 11)); // last of 11 users
 	}
 
 	[Fact]
