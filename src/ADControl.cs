@@ -73,6 +73,11 @@ public class ADControl : MonoBehaviour {
         LanguageSelect.languageChangeEvent += LanguageChange;
     }
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
+    }
+
     void LanguageChange()
     {
         Setting();

@@ -49,8 +49,7 @@ public class PurchaseEvent : MonoBehaviour
     {
         SetStaticText();
 
-        // Re-applies button labels whenever the language changes; the handler is never removed, so
-        // it must stay valid for the object's lifetime.
+        // Re-applies button labels whenever the language changes; removed again in OnDestroy.
         LanguageSelect.languageChangeEvent += SetStaticText;
 
         // Event offers only start from stage 10 onward.
@@ -74,6 +73,11 @@ public class PurchaseEvent : MonoBehaviour
                 }
             }
         }
+    }
+
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= SetStaticText;
     }
 
     void SetStaticText()

@@ -82,6 +82,10 @@ public class TournamentLeftTime : MonoBehaviour {
 		SetText ();
 	}
 
+	void OnDestroy () {
+		LanguageSelect.languageChangeEvent -= new LanguageSelect.LanguageChangeDelegate (SetText);
+	}
+
 	public void ShowStartPanel(int leftTime,int bossBattleLeftTime){
 		TopArea.SetActive (false);
 		restSec = leftTime;

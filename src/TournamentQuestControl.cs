@@ -58,6 +58,10 @@ public class TournamentQuestControl : MonoBehaviour {
 		TournamentData.rankChangeEvent += SetLastData;
 	}
 
+	private void OnDestroy() {
+		TournamentData.rankChangeEvent -= SetLastData;
+	}
+
 	public void SetData() {
 		for(int i = 0 ; i < cells.Length; i++) {
 			TournamentQuestCell quest = cells[i];

@@ -54,6 +54,11 @@ public class VungleController : MonoBehaviour {
         Invoke("PrepareAds",0.5f);
     }
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
+    }
+
     void TextSetting()
     {
         TitleText.text = LocalizedString.val(LocalizedString.TextKey.VungleTitle);
