@@ -78,6 +78,17 @@ public class ADControl : MonoBehaviour {
         LanguageSelect.languageChangeEvent -= LanguageChange;
     }
 
+    /// <summary>
+    /// A countdown stopped with the panel starts again from the saved cooldown when it shows.
+    /// </summary>
+    void OnEnable()
+    {
+        if (nowCooltime)
+        {
+            findCoolTime();
+        }
+    }
+
     void LanguageChange()
     {
         Setting();

@@ -59,6 +59,26 @@ public class VungleController : MonoBehaviour {
         LanguageSelect.languageChangeEvent -= LanguageChange;
     }
 
+    /// <summary>
+    /// A countdown stopped with the panel starts again from the saved cooldown when it shows.
+    /// </summary>
+    void OnEnable()
+    {
+        if (nowCooltime)
+        {
+            findCoolTime();
+        }
+    }
+
+    void OnDisable()
+    {
+        if (countDownGoOn)
+        {
+            StopCoroutine(CountDownCourutine);
+            countDownGoOn = false;
+        }
+    }
+
     void TextSetting()
     {
         TitleText.text = LocalizedString.val(LocalizedString.TextKey.VungleTitle);

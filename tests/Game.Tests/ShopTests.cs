@@ -77,6 +77,15 @@ public class ShopTests : GameTest
 		Assert.Equal(10, ItemData.CurrentFairyStone);
 		Assert.Equal(20000, ItemData.CurrentGold);
 		Assert.Equal("30:00", Label("ADControl", "BtnText").text);
+		foreach (string panel in new[] { "ADControl", "VungleController" })
+		{
+			GameHost.Find(panel).gameObject.SetActive(false); // the panel closes and opens again
+			GameHost.Find(panel).gameObject.SetActive(true);
+		}
+		Host.Wait(3f);
+		Assert.InRange(GameData.AdCoolTime, 1790, 1797);
+		Assert.InRange(GameData.vungleAdCoolTime, 1790, 1797);
+		Assert.NotEqual("30:00", Label("VungleController", "BtnText").text);
 		Run("quit");
 		Start();
 		Run("tap ADControl.BtnClicked", "tap VungleController.AdShowBtnClicked");
