@@ -153,6 +153,7 @@ public class VungleController : MonoBehaviour {
     void LanguageChange()
     {
         TextSetting();
+        getGoldAmount();
         findCoolTime();
     }
 
