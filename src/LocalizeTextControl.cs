@@ -23,7 +23,8 @@ public class LocalizeTextControl : MonoBehaviour {
     void OnEnable()
     {
         // Subscribed only while enabled; a language change made while this object is inactive is
-        // not applied until the next Awake.
+        // applied here when it shows again.
+        SetText();
         LanguageSelect.languageChangeEvent += SetText;
     }
 
