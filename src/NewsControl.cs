@@ -38,13 +38,13 @@ public class NewsControl : MonoBehaviour {
         current.Notification.SetActive(true);
         current.Dailynews.text = news;
         current.Shadow.text = news;
-        // Each call schedules another hide without cancelling earlier ones, so an older timer can
-        // hide a newer message early.
+        // Each call cancels the earlier hide, so every message shows for the full 14 seconds.
         current.Deactive();
     }
 
     void Deactive()
     {
+        CancelInvoke("DeactiveNotification");
         Invoke("DeactiveNotification",14f);
     }
 
