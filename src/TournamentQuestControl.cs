@@ -58,6 +58,10 @@ public class TournamentQuestControl : MonoBehaviour {
 		TournamentData.rankChangeEvent += SetLastData;
 	}
 
+	private void OnDestroy() {
+		TournamentData.rankChangeEvent -= SetLastData;
+	}
+
 	public void SetData() {
 		for(int i = 0 ; i < cells.Length; i++) {
 			TournamentQuestCell quest = cells[i];
@@ -80,13 +84,13 @@ public class TournamentQuestControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Linear scan for the first step not below currentVal; if none matches idx stays 0, but
-	/// callers only use counts where a match is expected.
+	/// Linear scan for the first step not below currentVal; a count past the last step maps to
+	/// the last step.
 	/// </summary>
 	private QuestStep getQData(int currentVal, int[] steps, int[] rewards ) {
 		
 		int i = 0;
-		int idx = 0;
+		int idx = steps.Length - 1;
 		foreach(int step in steps) {
 			if(currentVal <= step) {
 				idx = i;
@@ -122,7 +126,7 @@ public class TournamentQuestControl : MonoBehaviour {
 		int percent = (int)(((float)rank / (float)total) * 100);
 
 		int i = 0;
-		int idx = 0;
+		int idx = lastRewardStep.Length - 1;
 		foreach(int step in lastRewardStep) {
 			if(percent < step) {
 				idx = i;

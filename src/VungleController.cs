@@ -54,6 +54,31 @@ public class VungleController : MonoBehaviour {
         Invoke("PrepareAds",0.5f);
     }
 
+    void OnDestroy()
+    {
+        LanguageSelect.languageChangeEvent -= LanguageChange;
+    }
+
+    /// <summary>
+    /// A countdown stopped with the panel starts again from the saved cooldown when it shows.
+    /// </summary>
+    void OnEnable()
+    {
+        if (nowCooltime)
+        {
+            findCoolTime();
+        }
+    }
+
+    void OnDisable()
+    {
+        if (countDownGoOn)
+        {
+            StopCoroutine(CountDownCourutine);
+            countDownGoOn = false;
+        }
+    }
+
     void TextSetting()
     {
         TitleText.text = LocalizedString.val(LocalizedString.TextKey.VungleTitle);
@@ -128,6 +153,7 @@ public class VungleController : MonoBehaviour {
     void LanguageChange()
     {
         TextSetting();
+        getGoldAmount();
         findCoolTime();
     }
 
