@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,6 +9,15 @@ using Xunit;
 public class CoreTests : GameTest
 {
 	static T Get<T>() where T : Component => (T)GameHost.Find(typeof(T).Name);
+
+	// Handlers that static events still hold on destroyed objects.
+	static string[] DeadHandlers() => (
+		from t in typeof(GameData).Assembly.GetTypes()
+		from f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+		where typeof(Delegate).IsAssignableFrom(f.FieldType) && !t.ContainsGenericParameters
+		from h in ((Delegate)f.GetValue(null))?.GetInvocationList() ?? new Delegate[0]
+		where h.Target is UnityEngine.Object o && o == null
+		select t.Name + "." + f.Name + " <- " + h.Method.DeclaringType.Name + "." + h.Method.Name).ToArray();
 
 	static string[] Texts(string type) =>
 		GameHost.Find(type).GetComponentsInChildren<Text>(true).Select(t => t.text).Where(t => t != "").ToArray();
@@ -63,6 +74,8 @@ public class CoreTests : GameTest
 		Run("quit");
 		PopUpControl.current = null; // as in a new process
 		Start();
+		// The old scene is gone, and no static event still holds a handler on it.
+		Assert.Empty(DeadHandlers());
 		Assert.True(Logged("[popup]  | [ko] Tax notice"));
 		Assert.Equal("5", Label("FairyPanelControl", "StoneAmountLabel").text);
 		Run("tap LanguageSelect.JapaneseBtnClicked");
