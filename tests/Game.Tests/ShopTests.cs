@@ -18,6 +18,11 @@ public class ShopTests : GameTest
 		Assert.Equal(1, GameData.SlaveSpeedLv);
 		Assert.Equal(2, GameData.FairyRewardLv);
 		Assert.Equal(2, GameData.AddedFairyLv);
+		Assert.Equal("Manager speed 50% > 100%", Label("FairyCell#2", "ExplainLabel").text);
+		// At the top level the cell shows the speed it has reached.
+		GameData.SlaveSpeedLv = UpgradeData.MaxSlaveSpeedLv;
+		Run("tap FairyCell#2.SetCell");
+		Assert.Equal("Manager speed 500% > 500%", Label("FairyCell#2", "ExplainLabel").text);
 	}
 
 	[Fact]
