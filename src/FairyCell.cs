@@ -446,8 +446,7 @@ public class FairyCell : MonoBehaviour {
 										                  rightAction: () =>
 									            {
 									                ItemData.ReduceFairyStone(amount);
-									                var level = GameData.SlaveSpeedLv;
-									                GameData.SlaveSpeedLv = level + 1;
+									                GameData.SlaveSpeedLv++;
 									                SoundControl.FairyStones();
 									                SetCell();
 									                BSAnalytics.FairyStoneTracking(BSAnalytics.FairyStoneUsage.Manager_Speed,amount);
@@ -542,8 +541,7 @@ public class FairyCell : MonoBehaviour {
 								                  LocalizedString.val(LocalizedString.TextKey.Yes),  leftAction:null, rightAction: ()=>
 									            {
 									                ItemData.ReduceFairyStone(amount);
-									                var lv = GameData.FairyRewardLv;
-									                GameData.FairyRewardLv = lv + 1;
+									                GameData.FairyRewardLv++;
 									                SoundControl.FairyStones();
 									                BtnAnim.SetTrigger("Upgrade");
 									                SetCell();
@@ -571,8 +569,7 @@ public class FairyCell : MonoBehaviour {
 									
 									                ItemData.ReduceFairyStone(amount);
 		
-									                var lv = GameData.AddedFairyLv;
-									                GameData.AddedFairyLv = lv + 1;
+									                GameData.AddedFairyLv++;
 									                SoundControl.FairyStones();
 									                BtnAnim.SetTrigger("Upgrade");
 									                SetCell();
