@@ -141,9 +141,7 @@ public class FariyRewardControl : MonoBehaviour
 
             // Per second: fairies × base amount × reward level.
             long addedAmount = fairyCount * UpgradeData.FairyRewardGoldBaseAmount * GameData.FairyRewardLv;
-            long fairyamount = GameData.FairyRewardAmount;
-            long Added = addedAmount + fairyamount;
-            GameData.FairyRewardAmount = Added;
+            GameData.FairyRewardAmount += addedAmount;
         }
     }
     bool earnFairyReward;
