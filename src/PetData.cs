@@ -392,7 +392,7 @@ public class PetData : MonoBehaviour {
         node[PetName_key] = sort.ToString();
 
 
-		((JSONNode)pets).Add (node);
+		pets.Add (node);
 
 		SaveData.data [PetData_key][HasPets_Key] = pets;
 		SaveData.save ();
@@ -508,7 +508,7 @@ public class PetData : MonoBehaviour {
             node[PetName_key] = sort.ToString();
 
 
-            ((JSONNode)pets).Add(node);
+            pets.Add(node);
 
             SaveData.data[PetData_key][EquipedPets_key] = pets;
             SaveData.save();
@@ -553,7 +553,7 @@ public class PetData : MonoBehaviour {
                     node[PetName_key] = uneqip.ToString();
 
 
-                    ((JSONNode)temparray).Add(node);
+                    temparray.Add(node);
                 }
 
                 
