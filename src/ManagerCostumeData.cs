@@ -74,9 +74,9 @@ public class ManagerCostumeData : MonoBehaviour {
 	/// <param name="costume">코스튬 타입</param>
 	public static void PurchaseCostume(ManagerCostume costume,System.Action callback){
 		
-		SimpleJSON.JSONArray purchasedHairType = PurchasedCostumes;
+		SimpleJSON.JSONArray purchasedCostumes = PurchasedCostumes;
 		
-		int index = purchasedHairType.Count;
+		int index = purchasedCostumes.Count;
 		
 		SaveData.data[fileName][PurchasedCostumes_key][index] = costume.ToString();
 
@@ -87,9 +87,9 @@ public class ManagerCostumeData : MonoBehaviour {
 
 	public static bool CheckPurchasedCostume(ManagerCostume costume){
 	
-		SimpleJSON.JSONArray purchasedHairType = PurchasedCostumes;		
-		for (int i = 0; i < purchasedHairType.Count; i++) {
-			string itemName = purchasedHairType [i].Value;
+		SimpleJSON.JSONArray purchasedCostumes = PurchasedCostumes;		
+		for (int i = 0; i < purchasedCostumes.Count; i++) {
+			string itemName = purchasedCostumes [i].Value;
 			if (itemName == costume.ToString ())
 				return true;
 		}
@@ -99,9 +99,9 @@ public class ManagerCostumeData : MonoBehaviour {
 
 	public static int purchasedCostumeCount{		
 		get{
-			SimpleJSON.JSONArray purchasedHairType = PurchasedCostumes;
+			SimpleJSON.JSONArray purchasedCostumes = PurchasedCostumes;
 			
-			int result = purchasedHairType.Count;
+			int result = purchasedCostumes.Count;
 			return result;
 		}	
 	}
