@@ -93,7 +93,7 @@ public class AccessoryTests : GameTest
 		Pick(4);
 		Assert.True(Logged("[toast] Accessory set B"));
 		Assert.Equal(10, HeroControl.current.AttackPoint);
-		Assert.Equal(100, (long)HeroControl.current.HP);
+		Assert.Equal(100, HeroControl.current.HP);
 		Run("tap ACSwapToggleControl.BuyAccessroySlot");
 		Assert.True(Logged("Not enough fairy stones."));
 		ItemData.AddFairyStone(1000);
