@@ -9,7 +9,7 @@ public class AccessoryTests : GameTest
 {
 	static ACData[] Owned => AccessorySaveData.currentAccessories.ToArray();
 
-	static string Label(string target, string child) =>
+	static string TextOf(string target, string child) =>
 		GameHost.Find(target).GetComponentsInChildren<Text>(true).First(t => t.name == child).text;
 
 	// Steps frames in real time until the server's answer has been handled.
@@ -42,7 +42,7 @@ public class AccessoryTests : GameTest
 		Run("tap AccessoryGetBtn#0.BuyBtnClicked");
 		for (int i = 0; i < 12; i++)
 			Run("tap AccessoryGetExplain.PlusBtn");
-		Assert.Equal("Pay 250 fairy stones for 10?", Label("AccessoryGetExplain", "ExplainText"));
+		Assert.Equal("Pay 250 fairy stones for 10?", TextOf("AccessoryGetExplain", "ExplainText"));
 		Run("tap AccessoryGetExplain.MinusBtn", "tap AccessoryGetExplain.OKBtnClicked");
 		Online(() => Owned.Length == 9);
 		Assert.Equal(35, ItemData.CurrentFairyStone);
@@ -135,13 +135,13 @@ public class AccessoryTests : GameTest
 		Run("tap AcRepairCell#1.FairyStoneBtnClicked", "tap PopUpControl.RightBtnClicked");
 		Online(() => Owned[0].repairFairyCount == 1);
 		Assert.NotEqual("hpPer", Owned[0].effectName2);
-		Assert.Equal(new[] { "100", "50" }, new[] { Label("AcRepairCell#1", "TimestoneAmountText"), Label("AcRepairCell#1", "FairystoneAmountText") });
+		Assert.Equal(new[] { "100", "50" }, new[] { TextOf("AcRepairCell#1", "TimestoneAmountText"), TextOf("AcRepairCell#1", "FairystoneAmountText") });
 		Assert.Equal("125", AcRepairControl.current.RepairResetAmountText.text);
 		Run("tap AcRepairControl.RepairResetBtnClicked", "tap PopUpControl.RightBtnClicked");
 		Online(() => Owned[0].repairResetCount == 1);
 		Assert.True(Owned[0].repairCount == 0 && Owned[0].repairFairyCount == 0);
 		Assert.Equal(new[] { 0, 0 }, new[] { ItemData.TimeStoneAmount, ItemData.CurrentFairyStone });
-		Assert.Equal("50", Label("AcRepairCell#0", "TimestoneAmountText"));
+		Assert.Equal("50", TextOf("AcRepairCell#0", "TimestoneAmountText"));
 		// Offline, a failed time-stone reroll does not lock the next one.
 		Server.Dispose();
 		ItemData.AddTimeStone(50);
