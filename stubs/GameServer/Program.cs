@@ -70,10 +70,15 @@ public sealed class GameServerHost : IDisposable
             }
             catch (Exception e) { status = 500; reply = e.Message; }
             byte[] bytes = Encoding.UTF8.GetBytes(reply);
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = reply.StartsWith("{") || reply.StartsWith("[") ? "application/json" : "text/plain";
-            ctx.Response.ContentLength64 = bytes.Length;
-            try { ctx.Response.OutputStream.Write(bytes, 0, bytes.Length); ctx.Response.Close(); } catch { }
+            try
+            {
+                ctx.Response.StatusCode = status;
+                ctx.Response.ContentType = reply.StartsWith("{") || reply.StartsWith("[") ? "application/json" : "text/plain";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.Close();
+            }
+            catch { }
         }
     }
 
