@@ -46,9 +46,7 @@ public class TextParser : MonoBehaviour {
     /// </summary>
     private static string getCSVData(string fileName)
     {
-        string assetPath = FileSystem.ReadResourceOriginalFile(fileName);
-        
-        return assetPath;
+        return FileSystem.ReadResourceOriginalFile(fileName);
     }
 
     /// <summary>
