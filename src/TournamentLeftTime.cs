@@ -171,9 +171,8 @@ public class TournamentLeftTime : MonoBehaviour {
 	void StartTournament(){
 		StageControl.current.tournamentStartBtnClicked ();
 		HideStartPanel ();
-		int amount = TournamentData.TodayPlayCount;
 		// The play counter rises only when the boss battle starts, not when the panel opens.
-		TournamentData.TodayPlayCount = amount + 1;
+		TournamentData.TodayPlayCount++;
 				
 	
 				
@@ -206,8 +205,7 @@ public class TournamentLeftTime : MonoBehaviour {
 		// Same comparison as the fairy stone skip. This path asks for no confirmation.
 		if (TimeStoneAmount <= timeStoneAmount) {
 			ItemData.ReduceTimeStone (TimeStoneAmount);
-			int useCount = TournamentData.TodayTimeStoneUseCount;
-			TournamentData.TodayTimeStoneUseCount = useCount + 1;
+			TournamentData.TodayTimeStoneUseCount++;
 			restSec = 0;
 			CancelInvoke ("CountDownInvoke");
 			StartTournament ();
