@@ -11,10 +11,7 @@ public class Logo : MonoBehaviour {
     {
         get
         {
-            bool taskDone = false;
-
-            taskDone = PlayerPrefsX.GetBool(batteryMode_key);
-            return taskDone;
+            return PlayerPrefsX.GetBool(batteryMode_key);
                 
         }
         set
