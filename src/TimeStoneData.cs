@@ -25,8 +25,7 @@ public class TimeStoneData : MonoBehaviour {
             int val = value;
             if (val >= UpgradeData.TimeStoneSpeedUpMax)
                 val = UpgradeData.TimeStoneSpeedUpMax;
-            int stone_amount = SpeedUpgradeAmountTimeStone;
-            SpeedUpgradeAmountTimeStone = stone_amount + UpgradeData.TimeStoneSpeedUpStoneAmountRate;
+            SpeedUpgradeAmountTimeStone += UpgradeData.TimeStoneSpeedUpStoneAmountRate;
             saveData(SpeedLv_key, val.ToString());
             if (heroSpeedUpEvent != null)
                 heroSpeedUpEvent();
@@ -67,8 +66,7 @@ public class TimeStoneData : MonoBehaviour {
             int val = value;
             if (val >= UpgradeData.TimeStoneHpUpMax)
                 val = UpgradeData.TimeStoneHpUpMax;
-            int stone_amount = HpUpSkillUpStoneAmount;
-            HpUpSkillUpStoneAmount = stone_amount + UpgradeData.TimeStoneHpUpStoneAmountRate;
+            HpUpSkillUpStoneAmount += UpgradeData.TimeStoneHpUpStoneAmountRate;
             saveData(HpUpSkill_key, val.ToString());
             if (hpUpEvent != null)
                 hpUpEvent();
@@ -108,8 +106,7 @@ public class TimeStoneData : MonoBehaviour {
             if (val >= UpgradeData.TimeStoneRecoverMax)
                 val = UpgradeData.TimeStoneRecoverMax;
 
-            int stone_amount = RecoverHpPerSecUpAmount;
-            RecoverHpPerSecUpAmount = stone_amount + UpgradeData.TimeStoneRecoverStoneAmountRate;
+            RecoverHpPerSecUpAmount += UpgradeData.TimeStoneRecoverStoneAmountRate;
             saveData(RecoverHpPerSec_lv_key, val.ToString());
             if (heroRecoverUpEvent != null)
                 heroRecoverUpEvent();
@@ -150,8 +147,7 @@ public class TimeStoneData : MonoBehaviour {
             if (val >= UpgradeData.TimeStonePotionCoolTimeReduceMax)
                 val = UpgradeData.TimeStonePotionCoolTimeReduceMax;
 
-            int stone_amount = PotionCooltimeStoneAmount;
-            PotionCooltimeStoneAmount = stone_amount + UpgradeData.TimeStonePotionCoolTimeReduceStoneAmountRate;
+            PotionCooltimeStoneAmount += UpgradeData.TimeStonePotionCoolTimeReduceStoneAmountRate;
             saveData(PotionReduceCoolTime_lv_key, val.ToString());
         }
     }
@@ -185,8 +181,7 @@ public class TimeStoneData : MonoBehaviour {
             if ( val >= UpgradeData.TimeStoneDragonPotionEffectUpMax )
                 val = UpgradeData.TimeStoneDragonPotionEffectUpMax;
 
-            int stone_amount = DragonPotionUpgradeCost;
-            DragonPotionUpgradeCost = stone_amount + UpgradeData.TimeStoneDragonPotionEffectUpStoneAmountRate;
+            DragonPotionUpgradeCost += UpgradeData.TimeStoneDragonPotionEffectUpStoneAmountRate;
             saveData( currentDragonPotionLv_key, val.ToString() );
         }
     }
@@ -222,8 +217,7 @@ public class TimeStoneData : MonoBehaviour {
             if ( val >= UpgradeData.TimeStoneDragonPotionCoolTimeReduceMax )
                 val = UpgradeData.TimeStoneDragonPotionCoolTimeReduceMax;
 
-            int stone_amount = DragonPotionCooltimeStoneAmount;
-            DragonPotionCooltimeStoneAmount = stone_amount + UpgradeData.TimeStoneDragonPotionCoolTimeReduceStoneAmountRate;
+            DragonPotionCooltimeStoneAmount += UpgradeData.TimeStoneDragonPotionCoolTimeReduceStoneAmountRate;
             saveData( DragonPotionReduceCoolTime_lv_key, val.ToString() );
         }
     }
