@@ -268,9 +268,8 @@ public class SlaveControl : MoveControl {
 	}
 
 	void GetFairyEnd(){
-		int count = GameData.FairyCount;
+		GameData.FairyCount++;
 		// Marks the enemy as killed so the stage counts as cleared when advancing.
-		GameData.FairyCount = count+1;
 		GameData.enemyDied = true;
 		Invoke("AllitemAction",0.5f);
 	}

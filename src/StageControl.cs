@@ -520,8 +520,7 @@ public class StageControl : MonoBehaviour {
 		Debug.Log ("enemyDied : " + GameData.enemyDied);
 		// A boss kill during the tournament advances the normal stage by one.
 		if (GameData.enemyDied){
-			int stage = GameData.CurrentStage;
-			GameData.CurrentStage = stage+1;
+			GameData.CurrentStage++;
 		}
 		current.ResetCharacter();
 		current.HeroReset();

@@ -206,8 +206,7 @@ public class TimeTravel : MonoBehaviour
         Cover.SetActive(false);
         TimeTravelUI.SetActive(false);
 
-        int time = TimeStoneData.TimeTravelTime;
-        TimeStoneData.TimeTravelTime = time + 1;
+        TimeStoneData.TimeTravelTime++;
         BSAnalytics.TimeTrevel(addedTimestone);
         Invoke("ShowNews", 5);
         StageControl.TimeTravel();
