@@ -59,7 +59,7 @@ public class HeroShowControl : MonoBehaviour {
 
 	public void SetHeroText(){
 		long attackPoint = HeroControl.current.AttackPoint;
-		long heroHp = (long)HeroControl.current.HP;
+		long heroHp = HeroControl.current.HP;
 		float speed = HeroControl.current.AttackSpeed;
 		// Attack speed as a percent above 1x, e.g. 1.25 gives 25.
 		int speedPer = (int)((speed - 1f) * 100f);
