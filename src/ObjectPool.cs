@@ -14,7 +14,7 @@ public abstract class ObjectPool : MonoBehaviour
         GameObject obj = items.Find(o => !o.activeInHierarchy);
         if (obj == null)
         {
-            obj = Instantiate(prefab) as GameObject;
+            obj = Instantiate(prefab);
             obj.transform.SetParent(transform);
             items.Add(obj);
         }
