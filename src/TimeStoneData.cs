@@ -37,8 +37,7 @@ public class TimeStoneData : MonoBehaviour {
             // The level times the base gives a percentage. For example, level 3 times 10 is 30%,
             // which gives a multiplier of 1.3.
             int upAmount = SpeedLv * UpgradeData.TimeStoneSpeedUpBase;
-            float amount = 1 + (upAmount * 0.01f);
-            return amount;
+            return 1 + (upAmount * 0.01f);
         }
     }
 
@@ -76,8 +75,7 @@ public class TimeStoneData : MonoBehaviour {
         get {
             // Same shape as AddedSpeed: level 5 times 10 is 50%, which gives a multiplier of 1.5.
             int upAmount = HpUpSkillPer_lv * UpgradeData.TimeStoneHpUpBase;
-            float amount = 1 + (upAmount * 0.01f);
-            return amount;
+            return 1 + (upAmount * 0.01f);
         }
     }
 
