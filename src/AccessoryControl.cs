@@ -154,7 +154,7 @@ public class AccessoryControl : MonoBehaviour {
         effectRand = null;
 
 
-        List<AcsrInfo> g = AccessoryData.getAccessoryData(accLv);
+        List<AcsrInfo> dataList = AccessoryData.getAccessoryData(accLv);
 
         effectRand = new int[accLv];
 
@@ -188,7 +188,7 @@ public class AccessoryControl : MonoBehaviour {
         // ends.
         for (int i = 0; i < accLv; i++)
         {
-            int count = g.Count;
+            int count = dataList.Count;
 
             int getRand = Random.Range(0, count);
 
@@ -199,24 +199,24 @@ public class AccessoryControl : MonoBehaviour {
 
             effectRand[i] = getRand;
 
-            AcsrInfo h = g[getRand];
+            AcsrInfo info = dataList[getRand];
 
             // The first effect names the item using the grade-1 template; a second effect replaces
             // it with the two-name template.
             if (i == 0)
             {
-                name1 = h.displayName;
+                name1 = info.displayName;
                 string lv1Name = AccessoryText.GetText(AccessoryText.AccessoryTextEnum.ringLv1);
 
                 if (acSort == 0)
                 {
                     lv1Name = AccessoryText.GetText(AccessoryText.AccessoryTextEnum.neckLv1);
                 }
-                newAccessory.name = string.Format(lv1Name, h.displayName);
-                newAccessory.effectName1 = h.name;
+                newAccessory.name = string.Format(lv1Name, info.displayName);
+                newAccessory.effectName1 = info.name;
                 // Random.Range with ints excludes the upper bound, so the +1 makes effectMax
                 // reachable.
-                newAccessory.effectVal1 = Random.Range(h.effectMin, h.effectMax + 1);
+                newAccessory.effectVal1 = Random.Range(info.effectMin, info.effectMax + 1);
 
                 Debug.Log("Effect1 : " + newAccessory.effectVal1);
             }
@@ -224,40 +224,40 @@ public class AccessoryControl : MonoBehaviour {
             if (i == 1)
             {
 
-                name2 = h.displayName;
+                name2 = info.displayName;
                 newAccessory.name = getAccessoryName(acSort, name1, name2);
-                newAccessory.effectName2 = h.name;
-                newAccessory.effectVal2 = Random.Range(h.effectMin, h.effectMax + 1); ;
+                newAccessory.effectName2 = info.name;
+                newAccessory.effectVal2 = Random.Range(info.effectMin, info.effectMax + 1); ;
 
                 Debug.Log("Effect2 : " + newAccessory.effectVal2);
             }
 
             if (i == 2)
             {
-                newAccessory.effectName3 = h.name;
-                newAccessory.effectVal3 = Random.Range(h.effectMin, h.effectMax + 1);
+                newAccessory.effectName3 = info.name;
+                newAccessory.effectVal3 = Random.Range(info.effectMin, info.effectMax + 1);
 
                 Debug.Log("Effect3 : " + newAccessory.effectVal3);
 
             }
             if (i == 3)
             {
-                newAccessory.effectName4 = h.name;
-                newAccessory.effectVal4 = Random.Range(h.effectMin, h.effectMax + 1);
+                newAccessory.effectName4 = info.name;
+                newAccessory.effectVal4 = Random.Range(info.effectMin, info.effectMax + 1);
 
                 Debug.Log("Effect4 : " + newAccessory.effectVal4);
 
             }
             if (i == 4)
             {
-                newAccessory.effectName5 = h.name;
-                newAccessory.effectVal5 = Random.Range(h.effectMin, h.effectMax + 1);
+                newAccessory.effectName5 = info.name;
+                newAccessory.effectVal5 = Random.Range(info.effectMin, info.effectMax + 1);
 
                 Debug.Log("Effect5 : " + newAccessory.effectVal5);
 
             }
 
-            if(h.name == AccessoryData.Ability.petSkill.ToString())
+            if(info.name == AccessoryData.Ability.petSkill.ToString())
             {
                 int petCount = PetData.totalPetCount;
                 // The range starts at 1, so pet sort 0 is never chosen.
