@@ -85,8 +85,7 @@ public class AccessoryControl : MonoBehaviour {
 
     public void GetHighAccessory()
     {
-        string c = ChanceCalculate.Chance(HighChance);
-        int lv = int.Parse(c);
+        int lv = int.Parse(ChanceCalculate.Chance(HighChance));
 
         Debug.Log("Accessory lv : " + lv);
 
@@ -100,8 +99,7 @@ public class AccessoryControl : MonoBehaviour {
     }
     public void GetLowAccessory()
     {
-        string c = ChanceCalculate.Chance(LowChance);
-        int lv = int.Parse(c);
+        int lv = int.Parse(ChanceCalculate.Chance(LowChance));
 
         GetNewAccessory(lv);
     }
