@@ -405,13 +405,11 @@ public class AcRepairControl : MonoBehaviour
         // own.
         if (isFairy)
         {
-            int count = accessoryData.repairFairyCount;
-            accessoryData.repairFairyCount = count + 1;
+            accessoryData.repairFairyCount += 1;
         }
         else
         {
-            int count = accessoryData.repairCount;
-            accessoryData.repairCount = count + 1;
+            accessoryData.repairCount += 1;
         }
         
 
@@ -485,8 +483,7 @@ public class AcRepairControl : MonoBehaviour
                     ItemData.ReduceFairyStone(RepairResetAmountFairystone);
                     accessoryData.repairCount = 0;
                     accessoryData.repairFairyCount = 0;
-                    int count = accessoryData.repairResetCount;
-                    accessoryData.repairResetCount = count + 1;
+                    accessoryData.repairResetCount += 1;
                     AccessorySaveData.RepairCountReset(accessoryData, () =>
                     {
                         SetAccessoryData();
