@@ -98,7 +98,7 @@ public class EquipUpgradeCell : MonoBehaviour
 
 		if (nListIndex < maxcount - 1) {
 			UpgradeBtnImg.gameObject.SetActive (true);
-            int level = (int)nListIndex + 1;
+            int level = nListIndex + 1;
             // This works out to the current equipment index, so equipment 0 reads cost row 0.
             int listIndex = level - 1;
             JSONNode jsonData = CSVParser.EquipUpgradeData;
@@ -434,8 +434,7 @@ public class EquipUpgradeCell : MonoBehaviour
                 {
                     if (ReduceItems())
                     {
-                        int level = GameData.currentDealLv;
-                        GameData.currentDealLv = level + 1;
+                        GameData.currentDealLv += 1;
                         SoundControl.PowerUp();
                         setCell();
                         upgradeAnim.SetTrigger("Upgrade");
