@@ -25,8 +25,7 @@ public class BagControl : MonoBehaviour {
 	/// </summary>
 	public static bool BagIsFull {
 		get {
-			bool b = PlayerPrefsX.GetBool(bagIsFull_key);
-			return b;
+			return PlayerPrefsX.GetBool(bagIsFull_key);
 		}set {
 			if(value && bagIsFullEvent != null) {
 				bagIsFullEvent();
@@ -114,7 +113,7 @@ public class BagControl : MonoBehaviour {
 		BagGrothBar2.color = col;
 
 		BagGrothBar.fillAmount = value;
-		RectTransform rect = ((RectTransform)BagGrothBar2.rectTransform);
+		RectTransform rect = BagGrothBar2.rectTransform;
 		Vector2 size = new Vector2();
 		size = rect.sizeDelta;
 		// The second bar is sized by width, 231 at full; ratios above 1 overflow it.
