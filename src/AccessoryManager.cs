@@ -118,7 +118,7 @@ public class AccessoryManager : MonoBehaviour {
 
 		// Pet sort 0 carries no pet bonus; otherwise petSkill keeps the highest value per pet
 		// sort.
-		if ((int)sort != 0) {
+		if (sort != PetData.PetSort.Nopet) {
 			if(effect == AccessoryData.Ability.petSkill.ToString()){
 				int curPetValue = 0;
 				if (accessoryPetJsonData [sort.ToString ()] != null) {
