@@ -32,7 +32,7 @@ public class AccessoryListViewControl : MonoBehaviour {
 	void Start () {
 		PooledItems = new List<AccessoryListViewCell>();
 		for (int i = 0; i < pooledCount; i++) {
-			var item = Instantiate(Cell) as AccessoryListViewCell;
+			var item = Instantiate(Cell);
 			item.transform.SetParent(ScrollViewPanel);
 			item.transform.localScale = Vector3.one;
 			item.gameObject.SetActive(false);
@@ -60,7 +60,7 @@ public class AccessoryListViewControl : MonoBehaviour {
 			AddPooledItems (currentAccessoryCount-PooledItems.Count + 2, null);
 		} else {
 			for(int i= 0; i < data.Count; i++){
-				var item = getCell() as AccessoryListViewCell;
+				var item = getCell();
 				item.SetAccessoryData(data[i]);
 			}
 		}
@@ -69,7 +69,7 @@ public class AccessoryListViewControl : MonoBehaviour {
 	void AddPooledItems(int count, Action callBack){
 		Debug.Log ("AddPooledItems : " + count);
 		for (int i = 0; i < count; i++) {
-			var item = Instantiate(Cell) as AccessoryListViewCell;
+			var item = Instantiate(Cell);
 			item.transform.SetParent(ScrollViewPanel);
 			item.transform.localScale = Vector3.one;
 			item.gameObject.SetActive(false);
@@ -107,7 +107,7 @@ public class AccessoryListViewControl : MonoBehaviour {
 		}
 		// A cell made here stays active because it is never deactivated before being returned.
 		if (WillGrow) {
-			var instCell = Instantiate(Cell) as AccessoryListViewCell;
+			var instCell = Instantiate(Cell);
 			instCell.transform.SetParent(ScrollViewPanel);
 			instCell.transform.localScale = Vector3.one;
 			PooledItems.Add (instCell);
