@@ -40,18 +40,18 @@ public class AcRepairControl : MonoBehaviour
         get 
         {
             int changedCount = current.accessoryData.repairCount;
-            int repairCount = 1;
+            int multiplier = 1;
             // Doubling by repeated multiply; the price grows as 2^repairCount, so a large count
             // overflows int.
             for (var i=0;i<changedCount;i++)
             {
-                repairCount *= 2;
+                multiplier *= 2;
             }
             // lv must stay at or below MaxGrade, or this is zero or negative and the division
             // throws or yields a negative price.
             int reductionCount = AccessoryData.MaxGrade + 1 - current.accessoryData.lv;
             int amount = 200 / reductionCount;
-            return amount * repairCount;
+            return amount * multiplier;
         }
     }
     /// <summary>
@@ -63,14 +63,14 @@ public class AcRepairControl : MonoBehaviour
         get
         {
             int changedCount = current.accessoryData.repairFairyCount;
-            int repairCount = 1;
+            int multiplier = 1;
             for (var i = 0; i < changedCount; i++)
             {
-                repairCount *= 2;
+                multiplier *= 2;
             }
             int reductionCount = AccessoryData.MaxGrade + 1 - current.accessoryData.lv;
             int amount = 100 / reductionCount;
-            return amount * repairCount;
+            return amount * multiplier;
         }
     }
 
@@ -83,14 +83,14 @@ public class AcRepairControl : MonoBehaviour
         get
         {
             int doCount = current.accessoryData.repairResetCount;
-            int repairCount = 1;
+            int multiplier = 1;
             for (var i = 0; i < doCount; i++)
             {
-                repairCount *= 2;
+                multiplier *= 2;
             }
             int reductionCount = AccessoryData.MaxGrade + 1 - current.accessoryData.lv;
             int amount = 500 / reductionCount;
-            return amount * repairCount;
+            return amount * multiplier;
         }
     }
 
