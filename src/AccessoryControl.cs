@@ -92,7 +92,7 @@ public class AccessoryControl : MonoBehaviour {
         // The dev accessory test mode forces the top grade regardless of the roll.
         if (GameControl.isDevMode == true && GameControl.accessoryTestMode == true)
         {
-            lv = 5;
+            lv = AccessoryData.MaxGrade;
         }
 
         GetNewAccessory(lv);
@@ -117,7 +117,7 @@ public class AccessoryControl : MonoBehaviour {
     {
         CheckWebConnection.current.CheckInternet(
             ()=> {
-                if (lv <= 5)
+                if (lv <= AccessoryData.MaxGrade)
                 {
                     tempACData = null;
                     GetNewAccessory(lv);
