@@ -405,11 +405,11 @@ public class AcRepairControl : MonoBehaviour
         // own.
         if (isFairy)
         {
-            accessoryData.repairFairyCount += 1;
+            accessoryData.repairFairyCount++;
         }
         else
         {
-            accessoryData.repairCount += 1;
+            accessoryData.repairCount++;
         }
         
 
@@ -483,7 +483,7 @@ public class AcRepairControl : MonoBehaviour
                     ItemData.ReduceFairyStone(RepairResetAmountFairystone);
                     accessoryData.repairCount = 0;
                     accessoryData.repairFairyCount = 0;
-                    accessoryData.repairResetCount += 1;
+                    accessoryData.repairResetCount++;
                     AccessorySaveData.RepairCountReset(accessoryData, () =>
                     {
                         SetAccessoryData();

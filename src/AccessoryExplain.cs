@@ -212,7 +212,7 @@ public class AccessoryExplain : MonoBehaviour {
 
         }
 
-        // Sell and repair appear only in the normal taking state and only for unequipped items;
+        // Sell and repair appear only while no merge is under way and only for unequipped items;
         // this overrides the block above.
         if(AccessoryMergeControl.current.process == AccessoryMergeControl.MergeProcess.no)
         {

@@ -434,7 +434,7 @@ public class EquipUpgradeCell : MonoBehaviour
                 {
                     if (ReduceItems())
                     {
-                        GameData.currentDealLv += 1;
+                        GameData.currentDealLv++;
                         SoundControl.PowerUp();
                         setCell();
                         upgradeAnim.SetTrigger("Upgrade");
